@@ -1,0 +1,349 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+using System.Windows.Threading;
+using MahApps.Metro.Controls;
+using Microsoft.EntityFrameworkCore;
+using QuranWindows.Sqlite.Engine;
+using QuranWindows.Sqlite.UserEngine;
+using QuranWindows.Helpers;
+using QuranWindows.Sqlite.DataModel;
+using QuranWindows.APIs;
+using System.Net;
+
+namespace QuranWindows.UserControls.Main
+{
+    /// <summary>
+    /// Interaction logic for QuranViewUC.xaml
+    /// </summary>
+    public partial class QuranViewUC : UserControl
+    {
+        private void LoadOldMadinaMoshaf(long pageNumber, long moshafId)
+        {
+            // Page 0 is not a real page, so nothing is loaded or cleared.
+            if (pageNumber == 0)
+                return;
+
+            flowDocumentScrollViewer.Width = App.QuranSetting.Width;
+            flowDocumentScrollViewer.Height = App.QuranSetting.Hight;
+            // Pages 1 and 2 use larger lines and text. With a height of 930, the line height is 77
+            // on those pages and 60 elsewhere.
+            int LineHeight = (pageNumber == 1 || pageNumber == 2) ? (int)(App.QuranSetting.Hight / 12) : (int)(App.QuranSetting.Hight / 15.5);
+            int FontSizeText = (pageNumber == 1 || pageNumber == 2) ? (int)(App.QuranSetting.Width / 15) : (int)(App.QuranSetting.Width / 18);
+
+            // Header font sizes follow the width: 600 gives 30 - 4 = 26.
+            txtPageNumber.FontSize = txtHizb.FontSize = (int)(App.QuranSetting.Width / 20) - 4;
+            txtPart.FontSize = txtSurah.FontSize = txtPageNumber.FontSize;
+
+            // User markers are read once per page for the current reading, then matched to verses
+            // in memory.
+            var LessonFavorit = new SqliteDContextServiceUser().user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var LessonNotes = new SqliteDContextServiceUser().user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var LessonSave = new SqliteDContextServiceUser().user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+
+            // The page bookmark checks the moshaf from the settings, not the moshafId argument.
+            if (new SqliteDContextServiceUser().user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault() != null)
+            {
+                RdbtnMuMarkOnPage.IsChecked = true;
+            }
+            else
+            {
+                RdbtnMuMarkOnPage.IsChecked = false;
+            }
+            // Each page has its own glyph font, with the number padded to three digits: page 7
+            // gives ".#QCF_P007", 45 gives ".#QCF_P045" and 123 gives ".#QCF_P123".
+            string fontname = ".#QCF_P001";
+            if (pageNumber < 10)
+            {
+                fontname = ".#QCF_P00" + pageNumber;
+            }
+            else if (pageNumber < 100)
+            {
+                fontname = ".#QCF_P0" + pageNumber;
+            }
+            else
+            {
+                fontname = ".#QCF_P" + pageNumber;
+            }
+            #region OldMadina
+            FontFamily OldMadinafont = new FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/OldMadina/"), fontname);
+            Paragraph CurrenrtParagraph = new Paragraph();
+            // Rows are used in the order the query returns them; line and verse tracking depends
+            // on that order.
+            var lessons = sqliteDContext.ayah_madina.Where(a => a.page_id == pageNumber && a.Masahef_id == moshafId).ToList();
+            string currenerLine = "";
+            long currentLine = 0;
+            long ayah_number = 0;
+
+            List<user_favorites> currentLessonFavorit = new List<user_favorites>();
+            List<user_notes> currentLessonNotes = new List<user_notes>();
+            List<user_saves> currentLessonSave = new List<user_saves>();
+            foreach (var item in lessons)
+            {
+                // A change of ayah_number marks the end of the previous verse, so its number glyph
+                // and pending markers are emitted here, before any run of the new verse.
+                if (ayah_number != item.ayah_number)
+                {
+                    if (item.Type == 1)
+                    {
+                        // The last character of the previous verse's final run is its number
+                        // glyph. It is split into its own left-to-right run tagged "number", which
+                        // keeps its font, size and DataContext. For example, a run "abc7" becomes
+                        // "abc" followed by "7". A one-character run moves whole and leaves an
+                        // empty run behind.
+                        var Lastinline = CurrenrtParagraph.Inlines.LastOrDefault() as Run;
+                        if (Lastinline != null)
+                        {
+                            if (!string.IsNullOrEmpty(Lastinline.Text))
+                            {
+                                var DataContext = Lastinline.DataContext;
+                                var LstFontFamily = Lastinline.FontFamily;
+                                var fontsize = Lastinline.FontSize;
+                                string ayanumber = "";
+                                if (Lastinline.Text.Length == 1)
+                                {
+                                    ayanumber = Lastinline.Text;
+                                }
+                                else
+                                {
+                                    ayanumber = Lastinline.Text.Remove(0, Lastinline.Text.Length - 1);//Last number
+                                }
+                                Lastinline.Text = Lastinline.Text.Remove(Lastinline.Text.Length - 1);
+
+                                CurrenrtParagraph.Inlines.Add(new Run(ayanumber)
+                                {
+                                    FontFamily = LstFontFamily,
+                                    FlowDirection = FlowDirection.LeftToRight,
+                                    FontSize = fontsize,
+                                    DataContext = DataContext,
+                                    Tag = "number"
+                                });
+                            }
+                        }
+                    }
+                    if (currentLessonFavorit != null && currentLessonFavorit.Count > 0)
+                    {
+                        CurrenrtParagraph.Inlines.Add(AddFavorit(item, currentLessonFavorit[0]));
+                        foreach (var fav in currentLessonFavorit)
+                        {
+                            // Removing matched rows from the page-wide list means one verse's
+                            // markers are never matched twice.
+                            LessonFavorit.Remove(fav);
+                        }
+                        // Null keeps the same markers from being added again; the lists are
+                        // rebuilt at the line below for the new verse.
+                        currentLessonFavorit = null;
+                    }
+                    if (currentLessonNotes != null && currentLessonNotes.Count > 0)
+                    {
+                        CurrenrtParagraph.Inlines.Add(AddNote(item, currentLessonNotes[0]));
+                        foreach (var fav in currentLessonNotes)
+                        {
+                            LessonNotes.Remove(fav);
+                        }
+                        currentLessonNotes = null;
+                    }
+                    if (currentLessonSave != null && currentLessonSave.Count > 0)
+                    {
+                        CurrenrtParagraph.Inlines.Add(AddRecorder(item, currentLessonSave[0]));
+                        foreach (var fav in currentLessonSave)
+                        {
+                            LessonSave.Remove(fav);
+                        }
+                        currentLessonSave = null;
+                    }
+                    // Markers found for the verse that starts here are held until the next
+                    // boundary, so each icon lands after its verse text. Matching uses both ayah
+                    // and surah, because a page can hold verse 1 of two surahs.
+                    currentLessonFavorit = LessonFavorit.Where(x => x.favorite_ayah_id == item.ayah_number && x.favorite_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                    currentLessonNotes = LessonNotes.Where(x => x.notes_ayah_id == item.ayah_number && x.notes_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                    currentLessonSave = LessonSave.Where(x => x.save_ayah_id == item.ayah_number && x.save_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+
+
+                    ayah_number = item.ayah_number;
+                }
+                // Entities are decoded before any branch reads Text, including the title and line
+                // buffers.
+                item.Text = WebUtility.HtmlDecode(item.Text);
+                // Type 0 draws a surah banner over the whole width; pages 1 and 2 get a taller
+                // banner and full-size title text.
+                if (item.Type == 0)//Surah title
+                {
+                    ImageBrush imageBrush = new ImageBrush();
+                    Image image = new Image();
+                    image.Source = new BitmapImage(new Uri("pack://application:,,,/QuranWindows;component/assets/SurahTitle-Light.png"));
+                    imageBrush.ImageSource = image.Source;
+                    Grid grid = new Grid()
+                    {
+                        Background = imageBrush,
+                        Height = (pageNumber == 1 || pageNumber == 2) ? App.QuranSetting.Hight / 14 : App.QuranSetting.Hight / 22,
+                        Width = App.QuranSetting.Width - 25,
+                        VerticalAlignment = VerticalAlignment.Center,
+                        HorizontalAlignment = HorizontalAlignment.Right
+                    };
+
+                    grid.Children.Add(new TextBlock()
+                    {
+                        Text = item.Text.Replace("ﮌ", ""),
+                        LineStackingStrategy = LineStackingStrategy.BlockLineHeight,
+                        VerticalAlignment = VerticalAlignment.Center,
+                        HorizontalAlignment = HorizontalAlignment.Center,
+                        FontFamily = GeneralSetting.QuranTitlesFont,
+                        FontSize = (pageNumber == 1 || pageNumber == 2) ? FontSizeText : FontSizeText * 0.6
+                    });
+
+                    CurrenrtParagraph.Inlines.Add(grid);
+                    CurrenrtParagraph.TextAlignment = TextAlignment.Center;
+                    CurrenrtParagraph.Foreground = new SolidColorBrush(Colors.Black);
+                }
+                // Type 4 is the Bismillah, always drawn in the first NewMadina font whatever the
+                // page.
+                if (item.Type == 4)//Bismillah
+                {
+                    FontFamily NewMedinaFont = new FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/NewMadina/"), ".#QCF2001");
+                    CurrenrtParagraph.Inlines.Add(new Run("ﱁ ﱂ ﱃ ﱄ\v")
+                    {
+                        FontFamily = NewMedinaFont,
+                        FontSize = (pageNumber == 1 || pageNumber == 2) ? FontSizeText - 5 : FontSizeText
+                    });
+                    CurrenrtParagraph.TextAlignment = TextAlignment.Center;
+                    // Clearing the line buffer stops the next ayah line from adding a second
+                    // break, since the Bismillah run already ends in "\v".
+                    currenerLine = "";
+                }
+                else if (item.Type == 1)// ayah text
+                {
+                    if (currentLine == item.line_number)
+                    {
+                        currenerLine += item.Text;
+                        CurrenrtParagraph.Inlines.Add(new Run(item.Text)
+                        {
+                            FontFamily = OldMadinafont,
+                            FontSize = FontSizeText,
+                            DataContext = item
+                        });
+                    }
+                    else
+                    {
+                        // A near-zero-size vertical tab breaks the line without adding height, so
+                        // each database line_number starts a new visual line. It is skipped when
+                        // no line has started yet, so the first line gets no leading break.
+                        if (!string.IsNullOrEmpty(currenerLine))
+                            CurrenrtParagraph.Inlines.Add(new Run("\v")
+                            {
+                                FontSize = .01,
+                                DataContext = item
+                            });
+                        CurrenrtParagraph.Inlines.Add(new Run(item.Text)
+                        {
+                            FontFamily = OldMadinafont,
+
+                            FontSize = FontSizeText,
+                            DataContext = item
+                        });
+                        // The buffer restarts with this row's text; currentLine now tracks the
+                        // line being filled.
+                        currenerLine = "";
+                        currentLine = item.line_number;
+                        currenerLine = item.Text;
+                    }
+                }
+            }
+            // The same number-glyph split as inside the loop, applied to the final verse, which no
+            // later verse triggers.
+            var Lastline = CurrenrtParagraph.Inlines.LastOrDefault() as Run;
+            if (Lastline != null)
+            {
+                if (!string.IsNullOrEmpty(Lastline.Text))
+                {
+                    var DataContext = Lastline.DataContext;
+                    var LstFontFamily = Lastline.FontFamily;
+                    var fontsize = Lastline.FontSize;
+                    string ayanumber = "";
+                    if (Lastline.Text.Length == 1)
+                    {
+                        ayanumber = Lastline.Text;
+                    }
+                    else
+                    {
+                        ayanumber = Lastline.Text.Remove(0, Lastline.Text.Length - 1);//Last number
+                    }
+                    Lastline.Text = Lastline.Text.Remove(Lastline.Text.Length - 1);
+                    CurrenrtParagraph.Inlines.Add(new Run(ayanumber)
+                    {
+                        FontFamily = LstFontFamily,
+                        FontSize = fontsize,
+                        FlowDirection = FlowDirection.LeftToRight,
+                        DataContext = DataContext,
+                        Tag = "number"
+                    });
+                }
+            }
+
+            // The page's last verse has no following boundary, so its pending markers are flushed
+            // here and anchored to the last row of the page.
+            if (currentLessonFavorit != null && currentLessonFavorit.Count > 0)
+            {
+                CurrenrtParagraph.Inlines.Add(AddFavorit(lessons.LastOrDefault(), currentLessonFavorit[0]));
+                foreach (var fav in currentLessonFavorit)
+                {
+                    LessonFavorit.Remove(fav);
+                }
+                currentLessonFavorit = null;
+            }
+            if (currentLessonNotes != null && currentLessonNotes.Count > 0)
+            {
+                CurrenrtParagraph.Inlines.Add(AddNote(lessons.LastOrDefault(), currentLessonNotes[0]));
+                foreach (var fav in currentLessonNotes)
+                {
+                    LessonNotes.Remove(fav);
+                }
+                currentLessonNotes = null;
+            }
+            if (currentLessonSave != null && currentLessonSave.Count > 0)
+            {
+                CurrenrtParagraph.Inlines.Add(AddRecorder(lessons.LastOrDefault(), currentLessonSave[0]));
+                foreach (var fav in currentLessonSave)
+                {
+                    LessonSave.Remove(fav);
+                }
+                currentLessonSave = null;
+            }
+            // The paragraph is only attached when at least one ayah line was built. A page of only
+            // titles or a Bismillah adds nothing.
+            if (!string.IsNullOrEmpty(currenerLine))
+            {
+                CurrenrtParagraph.TextAlignment = TextAlignment.Center;
+                CurrenrtParagraph.LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                CurrenrtParagraph.LineHeight = LineHeight;
+                flowDocumentScrollViewer.Document.Blocks.Add(CurrenrtParagraph);
+            }
+
+            // Page info gets one entry per surah, taken from its first row on the page. Ayah 0 is
+            // counted as verse 1, and rows with surah_id 0 or below are left out.
+            if (lessons.Count > 0)
+            {
+                List<ayah> pageVerses = new List<ayah>();
+                foreach (var item in lessons)
+                {
+                    var verse = new ayah { ayah_number = item.ayah_number, surah_id = item.surah_id };
+                    if (pageVerses.Where(x => x.surah_id == item.surah_id).ToList().Count == 0)
+                    {
+                        if (verse.ayah_number == 0)
+                            verse.ayah_number = 1;
+                        if (verse.surah_id > 0)
+                            pageVerses.Add(verse);
+                    }
+                }
+                LoadPageInfo(pageVerses);
+            }
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,39 @@
+using System.Text;
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Windows.ApplicationModel.Resources;
+
+namespace QuranWindows.Strings
+{
+    public class LocalizedStrings : INotifyPropertyChanged
+    {
+       private static ResourceLoader resourceLoader = new ResourceLoader();
+       /// <summary>
+       /// Static, so all instances share one AppResources object.
+       /// </summary>
+       private static AppResources _localizedResources = new AppResources();
+
+       public AppResources LocalizedResources { get { return _localizedResources; } }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+        public void ChangeCulture(string cultureName)
+        {
+            // Signalling LocalizedResources makes every binding through it re-read its text,
+            // refreshing open screens.
+            OnPropertyChanged(nameof(LocalizedResources));
+        }
+
+        private void OnPropertyChanged([CallerMemberName] string propertyName = "")
+        {
+            if (PropertyChanged != null)
+            {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+            }
+        }
+        public static string GetString(string resource)
+        {
+            // A null key throws here, before the loader runs.
+            return resourceLoader.GetString(resource.ToString());
+        }
+    }
+}
