@@ -1,0 +1,109 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Threading.Tasks;
+using QuranWindows.APIs.Services;
+using QuranWindows.Services;
+using QuranWindows.Sqlite.DataModel;
+using QuranWindows.Sqlite.Engine;
+using Xunit;
+
+namespace QuranWindows.Tests;
+
+/// <summary>The books client and download service against the in-process book server.</summary>
+public class BooksTests : TempDataFolder
+{
+    private readonly int port = FreePort();
+    private readonly HttpListener server;
+
+    public BooksTests()
+    {
+        server = BooksServer.CatalogueServer.Start(port);
+        SetApiUrl($"http://localhost:{port}/");
+    }
+
+    private static int FreePort()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
+    }
+
+    /// <summary>A UI thread blocked on .Result: nothing posted to it ever runs.</summary>
+    private sealed class BlockedUiContext : SynchronizationContext
+    {
+        public override void Post(SendOrPostCallback d, object state) { }
+    }
+
+    private static BookCriteriaServiceAPI Tafseer(int limit, int pageIndex, string lastUpdate = null) => new()
+    {
+        limit = limit, pageIndex = pageIndex, isSortByUpdatedAt = true, isSortTypeDESC = true,
+        last_update = lastUpdate, categories = "304", is_active = "1", lang = "",
+    };
+
+    [Fact]
+    public void GetBooksAsyncSendsTheCriteriaAndReturnsWhileTheCallerBlocks()
+    {
+        var previous = SynchronizationContext.Current;
+        SynchronizationContext.SetSynchronizationContext(new BlockedUiContext());
+        try
+        {
+#pragma warning disable xUnit1031 // blocks on purpose, as the UI thread does
+            var call = new BooksServiceAPI().GetBooksAsync<Books>(Tafseer(2, 1, "2024-01-01 00:00:00"));
+            Assert.True(call.Wait(TimeSpan.FromSeconds(20)), "an await came back to the blocked context");
+            // Active tafseer books updated after 2024: ids 4, 3, 2 newest first; page 1 of 2 holds 2.
+            Assert.Equal((3, 1, 1), (call.Result.Meta.Total, call.Result.Meta.CurrentPage, call.Result.Meta.LastPage));
+            Assert.Equal(2, Assert.Single(call.Result.Data).id);
+#pragma warning restore xUnit1031
+        }
+        finally
+        {
+            SynchronizationContext.SetSynchronizationContext(previous);
+        }
+    }
+
+    [Fact]
+    public async Task GetBooksAsyncIsNullWithoutAnAnswer()
+    {
+        SetApiUrl($"http://localhost:{port}/missing/");
+        Assert.Null(await new BooksServiceAPI().GetBooksAsync<Books>(Tafseer(2, 0)));
+        SetApiUrl($"http://localhost:{FreePort()}/");
+        Assert.Null(await new BooksServiceAPI().GetBooksAsync<Books>(Tafseer(2, 0)));
+    }
+
+    [Fact]
+    public void FillElasticDataBooksAsyncStoresThePageAndOverwritesOnlyWhenAsked()
+    {
+        using (var db = new SqliteDContextService())
+        {
+            db.Books.Add(new Books { id = 4, Title = "old", Type = 9 });
+            db.SaveChanges();
+        }
+
+        DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(Tafseer(10, 0), false, 1);
+        using (var db = new SqliteDContextService())
+        {
+            Assert.Equal(new long[] { 1, 2, 3, 4 }, db.Books.OrderBy(b => b.id).Select(b => b.id));
+            Assert.All(db.Books.Where(b => b.id != 4), b => Assert.Equal(1, b.Type));
+            var kept = db.Books.Single(b => b.id == 4);
+            Assert.Equal(("old", 9), (kept.Title, kept.Type));
+        }
+
+        DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(Tafseer(10, 0), true, 1);
+        using (var db = new SqliteDContextService())
+        {
+            var book = db.Books.Single(b => b.id == 4);
+            Assert.Equal(("A Plain Commentary on the Quran", "Yusuf Adams", 1), (book.Title, book.Author_Name, book.Type));
+        }
+    }
+
+    public override void Dispose()
+    {
+        ((IDisposable)server).Dispose();
+        base.Dispose();
+    }
+}
