@@ -1,0 +1,27 @@
+// Stand-in for MaterialDesignThemes' PackIconKind: only the kinds QuranWindows uses.
+namespace MaterialDesignThemes.Wpf
+{
+    public enum PackIconKind
+    {
+        Download,
+        Pause,
+        CheckBold,
+        ArrowLeft,
+        ArrowRight,
+        Play,
+        Stop,
+        Microphone,
+        Delete,
+        Close,
+        Account,
+        FormatListBulleted,
+        BookOpenVariant,
+        Bookmark,
+        Palette,
+        ShareVariant,
+        Menu,
+        Send,
+        ContentSave,
+        Magnify,
+    }
+}
