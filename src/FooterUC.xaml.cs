@@ -12,13 +12,11 @@ using System.Threading;
 using MaterialDesignThemes.Wpf;
 using WPFLocalizeExtension.Engine;
 using QuranWindows.Views.Home;
-using QuranWindows.Services.View;
 using QuranWindows.Core.Helpers;
 
 using QuranWindows.UserControls.Lists;
 using QuranWindows.UserControls.Main;
 using QuranWindows.Sqlite.DataModel;
-using QuranWindows.APIs.DataModel;
 using QuranWindows.APIs;
 using QuranWindows.Views;
 using QuranWindows.Views.TafseerView;
@@ -26,16 +24,10 @@ using QuranWindows.Views.TarjamaView;
 using QuranWindows.Services;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.UserEngine;
-using QuranWindows.Services.Audio;
-using QuranWindows.Services.Printing;
 using QuranWindows.Models;
 using QuranWindows.Properties;
-using QuranWindows.Messaging;
 using QuranWindows.PdfiumViewer;
 using GalaSoft.MvvmLight.Messaging;
-using QuranWindows.Views.Master_Page;
-using QuranWindows.UserControls.Printing;
-using QuranWindows.UserControls.Tools;
 
 
 namespace QuranWindows.UserControls
@@ -44,6 +36,10 @@ namespace QuranWindows.UserControls
     {
         public  static TextBlock txtStaticBock;
         public  static TextBlock txtStaticMoshafTitle;
+        // The commentary and translation views whose Quran pane the footer turns. Nothing in this
+        // program opens them yet, so they stay null and their ActivePage branches never run.
+        public static TafseerOpenUC TafseerOpenUCCode;
+        public static TarjamaOpenUC TarjamaOpenUCCode;
         SqliteDContextService sqliteDContext = new SqliteDContextService();
 
 

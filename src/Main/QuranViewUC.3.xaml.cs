@@ -14,16 +14,11 @@ using System.Net.Http;
 using System.Windows.Interop;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.DataModel;
-using QuranWindows.UserControls.SideBar;
-using AutoUpdaterDotNET;
-using QuranWindows.Implementations.UI.UserControls.SideBar;
 using System.Windows.Controls.Primitives;
-using Dragablz;
 using QuranWindows.Helpers;
 using TextBox = System.Windows.Controls.TextBox;
 using Image = System.Windows.Controls.Image;
 using System.Printing;
-using QuranWindows.Helpers.Settings;
 using StopwatchEx = System.Diagnostics.Stopwatch;
 using WebClient = System.Net.WebClient;
 

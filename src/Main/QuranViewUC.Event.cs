@@ -1,4 +1,3 @@
-using MaterialDesignColors;
 
 using MaterialDesignThemes.Wpf;
 
@@ -392,7 +391,7 @@ namespace QuranWindows.UserControls.Main
                     HighliteAya(new ayah()
                     { ayah_number = userSaves.save_ayah_id, masahef_id = userSaves.save_mushaf_id, surah_id = userSaves.save_sura_id, page_id = userSaves.save_page_id, rewaya_id = userSaves.Rawaya_id }, userSaves);
                 }
-                else if (RecordPupUpUC.IsRecordAdded == "delete" && HomePage.ActivePage == HomePage.ActivePageEnum.QuranView)
+                else if (RecordPupUpUC.IsRecordAdded == "delete" && HomePage.ActivePage == HomePage.PageType.QuranOnePage)
                 {
                     // In the two-page view, odd pages belong to the right control and even pages
                     // to the left. The final true argument asks HighliteAya to remove the
@@ -421,7 +420,7 @@ namespace QuranWindows.UserControls.Main
                 HighliteAya(new ayah()
                 { ayah_number = userSave1.save_ayah_id, masahef_id = userSave1.save_mushaf_id, surah_id = userSave1.save_sura_id, page_id = userSave1.save_page_id, rewaya_id = userSave1.Rawaya_id }, userSave1);
             }
-            else if (RecordPupUpUC.IsRecordAdded == "delete" && HomePage.ActivePage == HomePage.ActivePageEnum.QuranView)
+            else if (RecordPupUpUC.IsRecordAdded == "delete" && HomePage.ActivePage == HomePage.PageType.QuranOnePage)
             {
                 if (userSave1.save_page_id % 2 != 0)
                 {
@@ -472,7 +471,7 @@ namespace QuranWindows.UserControls.Main
             ITheme theme = paletteHelper.GetTheme();
             var formManager = new SettingsPopupWindow("videoPlayerWindow", saves: user_Saves) { Width = 500, Height = 350, WindowTitleBrush = (SolidColorBrush)new BrushConverter().ConvertFrom(theme.PrimaryDark.Color.ToString()) };
             formManager.ShowDialog();
-            if (RecordPupUpUC.IsRecordAdded == "delete" && HomePage.ActivePage == HomePage.ActivePageEnum.QuranView)
+            if (RecordPupUpUC.IsRecordAdded == "delete" && HomePage.ActivePage == HomePage.PageType.QuranOnePage)
             {
                 if (user_Saves.save_page_id % 2 != 0)
                 {

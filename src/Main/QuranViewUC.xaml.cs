@@ -1,9 +1,6 @@
 using NAudio.Wave;
-using QuranWindows.APIs.Core;
-using QuranWindows.Main;
 using QuranWindows.Models;
 using QuranWindows.Properties;
-using QuranWindows.Shared;
 using QuranWindows.Sqlite.DataModel;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.UserEngine;

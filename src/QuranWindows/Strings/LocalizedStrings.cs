@@ -9,11 +9,11 @@ namespace QuranWindows.Strings
     {
        private static ResourceLoader resourceLoader = new ResourceLoader();
        /// <summary>
-       /// Static, so all instances share one AppResources object.
+       /// Static, so all instances share one Resources object.
        /// </summary>
-       private static AppResources _localizedResources = new AppResources();
+       private static Properties.Resources _localizedResources = new Properties.Resources();
 
-       public AppResources LocalizedResources { get { return _localizedResources; } }
+       public Properties.Resources LocalizedResources { get { return _localizedResources; } }
 
         public event PropertyChangedEventHandler PropertyChanged;
         public void ChangeCulture(string cultureName)
