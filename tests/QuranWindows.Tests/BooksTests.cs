@@ -66,6 +66,15 @@ public class BooksTests : TempDataFolder
         }
     }
 
+    /// <summary>UpdateAppUC shows "no new update" on a total of 0; the last page stays 0, not -1.</summary>
+    [Fact]
+    public async Task GetBooksAsyncAnswersAnEmptyPageWhenNothingIsNewer()
+    {
+        var page = await new BooksServiceAPI().GetBooksAsync<Books>(Tafseer(5, 0, "2100-01-01 00:00:00"));
+        Assert.Equal((0, 0), (page.Meta.Total, page.Meta.LastPage));
+        Assert.Empty(page.Data);
+    }
+
     [Fact]
     public async Task GetBooksAsyncIsNullWithoutAnAnswer()
     {
