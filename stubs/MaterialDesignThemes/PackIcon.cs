@@ -34,17 +34,10 @@ namespace MaterialDesignThemes.Wpf
             PackIconKind.Stop => "\u25A0",
             PackIconKind.Microphone => "\U0001F3A4",
             PackIconKind.Delete => "\U0001F5D1",
-            PackIconKind.Close => "\u2715",
             PackIconKind.Account => "\U0001F464",
             PackIconKind.FormatListBulleted => "\u2630",
-            PackIconKind.BookOpenVariant => "\U0001F4D6",
             PackIconKind.Bookmark => "\U0001F516",
             PackIconKind.Palette => "\U0001F3A8",
-            PackIconKind.ShareVariant => "\u2934",
-            PackIconKind.Menu => "\u2261",
-            PackIconKind.Send => "\u27A4",
-            PackIconKind.ContentSave => "\U0001F4BE",
-            PackIconKind.Magnify => "\U0001F50D",
             _ => "?",
         };
 

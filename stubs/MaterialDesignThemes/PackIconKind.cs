@@ -12,16 +12,9 @@ namespace MaterialDesignThemes.Wpf
         Stop,
         Microphone,
         Delete,
-        Close,
         Account,
         FormatListBulleted,
-        BookOpenVariant,
         Bookmark,
         Palette,
-        ShareVariant,
-        Menu,
-        Send,
-        ContentSave,
-        Magnify,
     }
 }
