@@ -109,15 +109,18 @@ public partial class QuranViewUC
     #endregion
 
     #region Highlight
-    /// <summary>The page's runs in document order, each carrying its ayah_madina row.</summary>
-    private IEnumerable<Run> PageRuns()
+    /// <summary>
+    /// The page's inlines of one kind in document order: its runs, each carrying its ayah_madina
+    /// row, or its containers (markers, or an image edition's page image).
+    /// </summary>
+    private IEnumerable<T> PageInlines<T>() where T : Inline
     {
-        return flowDocumentScrollViewer.Document.Blocks.OfType<Paragraph>().SelectMany(p => p.Inlines.OfType<Run>());
+        return flowDocumentScrollViewer.Document.Blocks.OfType<Paragraph>().SelectMany(p => p.Inlines.OfType<T>());
     }
 
     private List<Run> AyahRuns(ayah ayah)
     {
-        return PageRuns().Where(r => r.DataContext is ayah_madina row && row.ayah_number == ayah.ayah_number && row.surah_id == ayah.surah_id).ToList();
+        return PageInlines<Run>().Where(r => r.DataContext is ayah_madina row && row.ayah_number == ayah.ayah_number && row.surah_id == ayah.surah_id).ToList();
     }
 
     /// <summary>Text editions: marks the ayah's runs and unmarks the ayah marked before.</summary>
@@ -138,7 +141,7 @@ public partial class QuranViewUC
     {
         if (remove)
         {
-            var marker = flowDocumentScrollViewer.Document.Blocks.OfType<Paragraph>().SelectMany(p => p.Inlines.OfType<InlineUIContainer>())
+            var marker = PageInlines<InlineUIContainer>()
                 .FirstOrDefault(m => m.DataContext is user_saves save && save.id == ((user_saves)record).id);
             (marker?.Parent as Paragraph)?.Inlines.Remove(marker);
         }
@@ -163,7 +166,7 @@ public partial class QuranViewUC
     /// <summary>The page image an image edition draws (LoadImageMoshaf), or null.</summary>
     private Image PageImage()
     {
-        return flowDocumentScrollViewer.Document.Blocks.OfType<Paragraph>().SelectMany(p => p.Inlines.OfType<InlineUIContainer>())
+        return PageInlines<InlineUIContainer>()
             .Select(c => c.Child).OfType<Image>().FirstOrDefault();
     }
 
@@ -275,7 +278,7 @@ public partial class QuranViewUC
             DrawOverPage(AyahAreas(App.QuranSetting.SuraID, App.QuranSetting.AyahSelect), true);
             return;
         }
-        foreach (var run in PageRuns())
+        foreach (var run in PageInlines<Run>())
         {
             bool selected = run.DataContext is ayah_madina row && row.ayah_number == App.QuranSetting.AyahSelect && row.surah_id == App.QuranSetting.SuraID;
             run.Foreground = selected ? Brushes.Black : Brushes.LightGray;
