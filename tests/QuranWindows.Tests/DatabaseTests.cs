@@ -23,6 +23,14 @@ public class DatabaseTests : TempDataFolder
         using var content = new SqliteDContextService();
         Assert.Equal(new[] { "ar", "en" }, content.languages.OrderBy(l => l.sort).Select(l => l.short_name));
         Assert.Equal(new long[] { 1, 2, 3, 4 }, content.masahef.OrderBy(m => m.masahef_id).Select(m => m.masahef_id));
+
+        // The shipped content: pages 1-4 of editions 1 and 2, both installed.
+        Assert.Equal(new[] { "OldMadina", "NewMadina" }, user.masahef_download.OrderBy(m => m.masahef_id).Select(m => m.short_name));
+        var setting = new QuranSetting();
+        setting.SetMoshafLastPage(1);
+        Assert.Equal(4, setting.MoshafLastPage);
+        setting.SetMoshafLastPage(2);
+        Assert.Equal(4, setting.MoshafLastPage);
     }
 
     [Fact]

@@ -36,5 +36,9 @@ public class SqliteDContextServiceUser : DbContext
             new settings { setting_name = "UpdatedDateBooksAloum" },
             new settings { setting_name = "IsAutoUpdateInfo", setting_value = "1" },
             new settings { setting_name = "ApiUrl", setting_value = "http://localhost:5080/" });
+        // The editions whose content ships (SqliteDContextService), by their resource keys.
+        modelBuilder.Entity<masahef_download>().HasData(
+            new masahef_download { masahef_id = 1, short_name = "OldMadina" },
+            new masahef_download { masahef_id = 2, short_name = "NewMadina" });
     }
 }
