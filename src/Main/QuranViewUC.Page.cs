@@ -47,7 +47,6 @@ public partial class QuranViewUC
 
     private static readonly Brush SelectedAyahBrush = new SolidColorBrush(Color.FromArgb(0x60, 0xFF, 0xC1, 0x07));
     private static readonly Brush DimmedPageBrush = new SolidColorBrush(Color.FromArgb(0xB0, 0xFF, 0xFF, 0xFF));
-    private readonly List<Run> highlightedRuns = new();
 
     /// <summary>Writes a number in Arabic-Indic digits: "12" becomes "١٢".</summary>
     public static string GetArabicNumber(string number)
@@ -123,13 +122,15 @@ public partial class QuranViewUC
         return PageInlines<Run>().Where(r => r.DataContext is ayah_madina row && row.ayah_number == ayah.ayah_number && row.surah_id == ayah.surah_id).ToList();
     }
 
-    /// <summary>Text editions: marks the ayah's runs and unmarks the ayah marked before.</summary>
+    /// <summary>
+    /// Text editions: unmarks every marked run (a run that a colour split keeps the mark in each
+    /// part) and marks the ayah's runs. A colour the user gave a run stays: such a run is neither
+    /// marked nor unmarked.
+    /// </summary>
     public void HighliteAya(ayah ayah)
     {
-        highlightedRuns.ForEach(r => r.Background = null);
-        highlightedRuns.Clear();
-        highlightedRuns.AddRange(AyahRuns(ayah));
-        highlightedRuns.ForEach(r => r.Background = SelectedAyahBrush);
+        PageInlines<Run>().Where(r => r.Background == SelectedAyahBrush).ToList().ForEach(r => r.Background = null);
+        AyahRuns(ayah).Where(r => r.Background == null).ToList().ForEach(r => r.Background = SelectedAyahBrush);
     }
 
     /// <summary>

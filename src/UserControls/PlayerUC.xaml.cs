@@ -112,28 +112,56 @@ public partial class PlayerUC : UserControl
         MarkAyah(timing);
     }
 
-    /// <summary>When the playing ayah's end is reached, the next ayah plays.</summary>
+    /// <summary>
+    /// When the playing ayah's end is reached, the next ayah plays. The reader's position runs
+    /// ahead of what is heard by WaveOut's buffer, so an ayah that starts where this one ends, on
+    /// the same track, plays on without a seek, which would replay that buffer.
+    /// </summary>
     private void FollowAyah()
     {
         if (reader.CurrentTime.TotalMilliseconds >= telawa.CurrentAyaTiming.end_time)
         {
-            PlayFrom(telawa.AyaTimingList.IndexOf(telawa.CurrentAyaTiming) + 1);
+            int index = telawa.AyaTimingList.IndexOf(telawa.CurrentAyaTiming) + 1;
+            var next = index < telawa.AyaTimingList.Count ? telawa.AyaTimingList[index] : null;
+            if (next != null && next.surah_id == telawa.CurrentAyaTiming.surah_id && next.start_time == telawa.CurrentAyaTiming.end_time)
+            {
+                telawa.CurrentAyaTiming = next;
+                MarkAyah(next);
+            }
+            else
+            {
+                PlayFrom(index);
+            }
         }
     }
 
-    /// <summary>The ayah being recited becomes the selected one and is marked on its page.</summary>
+    /// <summary>
+    /// The ayah being recited becomes the selected one and is marked on its page. When the
+    /// recitation moves on to another shown page, the page it leaves is unmarked (marked with an
+    /// ayah that no page holds).
+    /// </summary>
     private void MarkAyah(audio_timing timing)
     {
         App.QuranSetting.SuraID = timing.surah_id;
         App.QuranSetting.AyaID = App.QuranSetting.AyahSelect = timing.ayah_number;
         if (App.QuranSetting.MoshafID <= 4)
         {
+            var left = telawa.CurrentAyah;
             telawa.CurrentAyah = telawa.AyahList.First(a => a.surah_id == timing.surah_id && a.ayah_number == timing.ayah_number);
+            if (left != null && left.page_id != telawa.CurrentAyah.page_id)
+            {
+                ShownPage(left.page_id)?.HighliteAya(new ayah());
+            }
             ShownPage(telawa.CurrentAyah.page_id)?.HighliteAya(new ayah { ayah_number = timing.ayah_number, surah_id = timing.surah_id });
         }
         else
         {
+            var left = telawa.CurrentAyahImagMosahf;
             telawa.CurrentAyahImagMosahf = telawa.AyahListImagMoshaf.First(h => h.sura_id == timing.surah_id && h.aya_id == timing.ayah_number);
+            if (left != null && left.page_id != telawa.CurrentAyahImagMosahf.page_id)
+            {
+                ShownPage(left.page_id)?.HighliteAyaImag(new highlights());
+            }
             ShownPage(telawa.CurrentAyahImagMosahf.page_id)?.HighliteAyaImag(telawa.CurrentAyahImagMosahf);
         }
     }

@@ -62,7 +62,9 @@ public partial class SurahListUC : UserControl
         App.QuranSetting.AyaID = App.QuranSetting.AyahSelect = ayah.ayah_number;
         // A spread starts on its odd page; an ayah on an even page is on its left.
         App.QuranSetting.PageID = page % 2 == 0 ? page - 1 : page;
-        FooterUC.LoadQuranView(1);
+        // A new view, as the footer turns pages: it is the frame's latest navigation, so it is the
+        // one shown, and the ayah is marked on its pages.
+        QuranView.frameBodyCode.Navigate(new QuranView1());
         var shown = page % 2 != 0 ? QuranView1.QuranViewUCCodeRight : QuranView1.QuranViewUCCodeLeft;
         if (area != null)
         {
