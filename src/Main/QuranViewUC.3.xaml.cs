@@ -176,8 +176,6 @@ namespace QuranWindows.UserControls.Main
                 FontSize = fSize
             });
 
-            flowDocumentScrollViewer.Document.Blocks.Add(par);
-
             // Page info is updated only when the page has verses.
             if (ayat.Count > 0)
             {

@@ -373,8 +373,9 @@ namespace QuranWindows.UserControls.Main
                     case 22:
                         this.LoadImageMoshaf(pageID, moshafID);
                         break;
-                    // An unlisted downloaded edition draws nothing, but the zoom below still runs.
+                    // An unlisted downloaded edition is drawn from the ayah table by its rewaya.
                     default:
+                        this.LoadGeneralMoshaf(pageID, moshafID);
                         break;
                 }
                 // Each slider step adds 10 percent zoom and 25 units of width. SliderZoom 3 gives

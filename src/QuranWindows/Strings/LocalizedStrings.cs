@@ -1,13 +1,14 @@
 using System.Text;
 using System.ComponentModel;
+using System.Globalization;
+using System.Resources;
 using System.Runtime.CompilerServices;
-using Windows.ApplicationModel.Resources;
 
 namespace QuranWindows.Strings
 {
     public class LocalizedStrings : INotifyPropertyChanged
     {
-       private static ResourceLoader resourceLoader = new ResourceLoader();
+       private static ResourceManager resourceLoader = Properties.Resources.ResourceManager;
        /// <summary>
        /// Static, so all instances share one Resources object.
        /// </summary>
@@ -18,6 +19,7 @@ namespace QuranWindows.Strings
         public event PropertyChangedEventHandler PropertyChanged;
         public void ChangeCulture(string cultureName)
         {
+            CultureInfo.CurrentUICulture = CultureInfo.GetCultureInfo(cultureName);
             // Signalling LocalizedResources makes every binding through it re-read its text,
             // refreshing open screens.
             OnPropertyChanged(nameof(LocalizedResources));
