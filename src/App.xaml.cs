@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows;
 using QuranWindows.Helpers;
 using QuranWindows.Models;
+using QuranWindows.Services;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.UserEngine;
 using QuranWindows.Views.Home;
@@ -21,7 +22,7 @@ public partial class App : Application
     /// <summary>
     /// Creates both databases, reads the saved edition, page and language, takes the page's first
     /// ayah as the selected one, applies the language's culture (so the resources are read in it),
-    /// then opens the main window.
+    /// starts the book catalogue's auto-update, then opens the main window.
     /// </summary>
     private void Application_Startup(object sender, StartupEventArgs e)
     {
@@ -65,6 +66,9 @@ public partial class App : Application
         AppSettings.LanguageId = language.type;
         LocalizeDictionary.Instance.SetCurrentThreadCulture = true;
         LocalizeDictionary.Instance.Culture = CultureInfo.GetCultureInfo(language.setting_value);
+
+        // The book catalogue is updated in the background when the auto-update setting is on.
+        DownloadBooksCategoriesAuthorsInfo.AutoUpdateBooksAsync();
 
         new HomePage().Show();
     }

@@ -1,8 +1,11 @@
+using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using QuranWindows.APIs.Services;
 using QuranWindows.Sqlite.DataModel;
 using QuranWindows.Sqlite.Engine;
+using QuranWindows.Sqlite.UserEngine;
 
 namespace QuranWindows.Services;
 
@@ -38,5 +41,48 @@ public static class DownloadBooksCategoriesAuthorsInfo
         }
         db.SaveChanges();
         return Task.CompletedTask;
+    }
+
+    /// <summary>
+    /// The start-up update, unless the IsAutoUpdateInfo setting is "0": the update page's
+    /// incremental update of the three categories, in the background. Each category asks for the
+    /// books changed since its stored date (the page's criteria and page sizes), stores every page
+    /// and then stamps the date in the page's format. As on the page, a category whose first call
+    /// gives no answer, or no new book, keeps its date. Start-up does not wait for the task.
+    /// </summary>
+    public static Task AutoUpdateBooksAsync()
+    {
+        using (var user = new SqliteDContextServiceUser())
+        {
+            if (user.Settings.Where(s => s.setting_name == "IsAutoUpdateInfo").Select(s => s.setting_value).FirstOrDefault() == "0")
+            {
+                return Task.CompletedTask;
+            }
+        }
+        return Task.Run(() =>
+        {
+            foreach (var (categories, type, dateSetting, limit) in new[]
+                { ("304", 1, "UpdatedDateBooksTafseer", 5), ("306", 2, "UpdatedDateBooksTarjama", 5), ("3", 3, "UpdatedDateBooksAloum", 10) })
+            {
+                using var user = new SqliteDContextServiceUser();
+                var updated = user.Settings.First(s => s.setting_name == dateSetting);
+                BookCriteriaServiceAPI Criteria(int pageIndex) => new()
+                {
+                    isSortTypeASC = true, limit = limit, pageIndex = pageIndex, isSortByUpdatedAt = true, isSortTypeDESC = true,
+                    last_update = updated.setting_value, categories = categories, is_active = "1", with_books_having_docs = 0, lang = ""
+                };
+                var first = new BooksServiceAPI().GetBooksAsync<Books>(Criteria(0)).Result;
+                if (first == null || first.Meta.Total == 0)
+                {
+                    continue;
+                }
+                for (int page = 0; page <= first.Meta.LastPage; page++)
+                {
+                    FillElasticDataBooksAsync(Criteria(page), true, type);
+                }
+                updated.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
+                user.SaveChanges();
+            }
+        });
     }
 }

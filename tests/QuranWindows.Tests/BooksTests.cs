@@ -8,6 +8,7 @@ using QuranWindows.APIs.Services;
 using QuranWindows.Services;
 using QuranWindows.Sqlite.DataModel;
 using QuranWindows.Sqlite.Engine;
+using QuranWindows.Sqlite.UserEngine;
 using Xunit;
 
 namespace QuranWindows.Tests;
@@ -107,6 +108,43 @@ public class BooksTests : TempDataFolder
         {
             var book = db.Books.Single(b => b.id == 4);
             Assert.Equal(("A Plain Commentary on the Quran", "Yusuf Adams", 1), (book.Title, book.Author_Name, book.Type));
+        }
+    }
+
+    [Fact]
+    public async Task AutoUpdateStoresEachCategoryAndStampsItsDateWhenOnAndAnswered()
+    {
+        string[] dates = { "UpdatedDateBooksTafseer", "UpdatedDateBooksTarjama", "UpdatedDateBooksAloum" };
+        void SetAutoUpdate(string value)
+        {
+            using var user = new SqliteDContextServiceUser();
+            user.Settings.Single(s => s.setting_name == "IsAutoUpdateInfo").setting_value = value;
+            user.SaveChanges();
+        }
+        string[] Stamped()
+        {
+            using var user = new SqliteDContextServiceUser();
+            return dates.Where(d => user.Settings.Single(s => s.setting_name == d).setting_value != null).ToArray();
+        }
+
+        SetAutoUpdate("0");
+        await DownloadBooksCategoriesAuthorsInfo.AutoUpdateBooksAsync();
+        SetAutoUpdate("1");
+        SetApiUrl($"http://localhost:{FreePort()}/");
+        await DownloadBooksCategoriesAuthorsInfo.AutoUpdateBooksAsync();
+        Assert.Empty(Stamped());
+        using (var db = new SqliteDContextService())
+        {
+            Assert.Empty(db.Books);
+        }
+
+        SetApiUrl($"http://localhost:{port}/");
+        await DownloadBooksCategoriesAuthorsInfo.AutoUpdateBooksAsync();
+        Assert.Equal(dates, Stamped());
+        using (var db = new SqliteDContextService())
+        {
+            // The active books: 4 tafseer, 3 translations, 3 Quran sciences.
+            Assert.Equal(new[] { (1, 4), (2, 3), (3, 3) }, db.Books.AsEnumerable().GroupBy(b => b.Type).OrderBy(g => g.Key).Select(g => (g.Key, g.Count())));
         }
     }
 
