@@ -46,9 +46,9 @@ namespace QuranWindows.UserControls.Main
                 flowDocumentScrollViewer.Margin = new Thickness(8, 0, 0, 0);
             }
 
-            List<highlights> pageHighlights = sqliteDContextUser.highlights.Where(x => x.page_id == pageNumber && x.moshaf_id == App.QuranSetting.MoshafID).ToList();
+            List<highlights> pageHighlights = sqliteDContextUser.highlights.Where(x => x.page_id == pageNumber && x.moshaf_id == mushfeId).ToList();
 
-            var markerRectangleListCurrentPage = sqliteDContextUser.markerRectangles.Where(x => x.page_id == pageNumber && x.moshaf_id == App.QuranSetting.MoshafID).ToList();
+            var markerRectangleListCurrentPage = sqliteDContextUser.markerRectangles.Where(x => x.page_id == pageNumber && x.moshaf_id == mushfeId).ToList();
             // Page numbers are zero-padded to three digits, so page 7 maps to "007". The plain
             // -mod.png file is preferred, with the @3x variant as fallback.
             string imgPath = AppDomain.CurrentDomain.BaseDirectory + @"data/masahef/" + moshaf.short_name + @"/" + pageNumber.ToString("D3");
@@ -65,16 +65,21 @@ namespace QuranWindows.UserControls.Main
 
                 DrawingVisual visual = new DrawingVisual();
 
-                var userFavoriteRasmEasyVersion = new SqliteDContextServiceUser().user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                var userNotesRasmEasyVersion = new SqliteDContextServiceUser().user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                var userSavesRasmEasyVersion = new SqliteDContextServiceUser().user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                var userFasilRasmEasyVersion = new SqliteDContextServiceUser().user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                var userFavoriteRasmEasyVersion = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                var userNotesRasmEasyVersion = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                var userSavesRasmEasyVersion = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                var userFasilRasmEasyVersion = sqliteDContextUser.user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == mushfeId).FirstOrDefault();
 
                 // A stored page_width under 10 counts as unset. The width is then taken from the
                 // right-most marker edge plus 10. Example: max markX2 of 1080 gives 1090. Only the
                 // first rectangle's page_width is consulted, so all rectangles of a page are
-                // expected to share it.
-                if (markerRectangleListCurrentPage[0].page_width < 10)
+                // expected to share it. A page with no rectangles leaves the width to the
+                // fallbacks below.
+                if (markerRectangleListCurrentPage.Count == 0)
+                {
+                    App.QuranSetting.PageWidth = 0;
+                }
+                else if (markerRectangleListCurrentPage[0].page_width < 10)
                 {
                     var maxPageWidth = (double)(decimal)markerRectangleListCurrentPage.Max(y => y.markX2);
                     App.QuranSetting.PageWidth = maxPageWidth > 10 ? (long)maxPageWidth + 10 : (long)markerRectangleListCurrentPage[0].page_width;
@@ -85,19 +90,19 @@ namespace QuranWindows.UserControls.Main
                 }
                 // These editions get fixed widths that override whatever was derived from the
                 // marker data above, so they must stay after that block.
-                if (App.QuranSetting.MoshafID == 12)
+                if (mushfeId == 12)
                 {
                     App.QuranSetting.PageWidth = 1090;
                 }
-                if (App.QuranSetting.MoshafID == 11)
+                if (mushfeId == 11)
                 {
                     App.QuranSetting.PageWidth = 1095;
                 }
-                if (App.QuranSetting.MoshafID == 20)
+                if (mushfeId == 20)
                 {
                     App.QuranSetting.PageWidth = 1060;
                 }
-                if (App.QuranSetting.MoshafID == 21)
+                if (mushfeId == 21)
                 {
                     App.QuranSetting.PageWidth = 1300;
                 }
@@ -161,7 +166,7 @@ namespace QuranWindows.UserControls.Main
                                     }
                                 }
                             }
-                            if (userFasilRasmEasyVersion != null && userFasilRasmEasyVersion.ayah_number == item.aya_id)
+                            if (userFasilRasmEasyVersion != null && userFasilRasmEasyVersion.ayah_number == item.aya_id && userFasilRasmEasyVersion.surah_id == item.sura_id)
                             {
                                 path = @"pack://application:,,,/QuranWindows;component/assets/New/ayaFasil.png";
                             }
@@ -230,14 +235,14 @@ namespace QuranWindows.UserControls.Main
 
                 // Editions with id 4 or below take the page's verse list from ayah_madina. Higher
                 // ids rebuild it from that edition's highlight rows.
-                if (App.QuranSetting.MoshafID <= 4)
+                if (mushfeId <= 4)
                 {
                     dataPage = sqliteDContext.ayah_madina.Where(a => a.page_id == pageNumber).ToList();
                     
                 }
                 else
                 {
-                    var hl = sqliteDContextUser.highlights.Where(a => a.page_id == pageNumber && a.moshaf_id == App.QuranSetting.MoshafID).ToList();
+                    var hl = sqliteDContextUser.highlights.Where(a => a.page_id == pageNumber && a.moshaf_id == mushfeId).ToList();
                     foreach (var item in hl)
                     {
                         dataPage.Add(new ayah_madina()

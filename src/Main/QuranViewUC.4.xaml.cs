@@ -38,12 +38,12 @@ namespace QuranWindows.UserControls.Main
             var bufferWidth = (pageNumber == 1 || pageNumber == 2) ? (int)(App.QuranSetting.Width / 17): (int)(App.QuranSetting.Width / 20);
             // The header texts share one size. For example, Width 600 gives 600/20 - 4 = 26.
             txtSurah.FontSize = txtPart.FontSize = txtHizb.FontSize = txtPageNumber.FontSize = (int)(App.QuranSetting.Width / 20) - 4;
-            var ListFav = new SqliteDContextServiceUser().user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var ListNot = new SqliteDContextServiceUser().user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var ListBook = new SqliteDContextServiceUser().user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListFav = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListNot = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListBook = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
             // The page bookmark is looked up by the MoshafID setting, not by the moshafId
             // argument.
-            var BookMarkForPage = new SqliteDContextServiceUser().user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+            var BookMarkForPage = sqliteDContextUser.user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
             // The font family name pads the page number to three digits: page 7 gives ".#QCF2007",
             // page 45 gives ".#QCF2045", and page 123 gives ".#QCF2123".
             string Qsort = ".#QCF2001";
@@ -87,10 +87,11 @@ namespace QuranWindows.UserControls.Main
             {
                 if (AyahNumber != item.ayah_number)
                 {
-                    if (item.Type == 1)
+                    if (item.Type == 1 || item.Type == 0)
                     {
-                        // At the start of each new ayah of Type 1, the previous ayah's final
-                        // character is split into its own left-to-right run tagged "number".
+                        // At the start of each new ayah of Type 1, or of a surah title, the
+                        // previous ayah's final character is split into its own left-to-right run
+                        // tagged "number".
                         // SkipLast(1) skips the 0.01-size spacer that follows every word, so the
                         // word before it is what gets split. The new run keeps that word's font,
                         // size and DataContext.

@@ -43,12 +43,12 @@ namespace QuranWindows.UserControls.Main
 
             // User markers are read once per page for the current reading, then matched to verses
             // in memory.
-            var LessonFavorit = new SqliteDContextServiceUser().user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var LessonNotes = new SqliteDContextServiceUser().user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var LessonSave = new SqliteDContextServiceUser().user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var LessonFavorit = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var LessonNotes = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var LessonSave = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
 
             // The page bookmark checks the moshaf from the settings, not the moshafId argument.
-            if (new SqliteDContextServiceUser().user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault() != null)
+            if (sqliteDContextUser.user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault() != null)
             {
                 RdbtnMuMarkOnPage.IsChecked = true;
             }
@@ -90,11 +90,12 @@ namespace QuranWindows.UserControls.Main
                 // and pending markers are emitted here, before any run of the new verse.
                 if (ayah_number != item.ayah_number)
                 {
-                    if (item.Type == 1)
+                    if (item.Type == 1 || item.Type == 0)
                     {
-                        // The last character of the previous verse's final run is its number
-                        // glyph. It is split into its own left-to-right run tagged "number", which
-                        // keeps its font, size and DataContext. For example, a run "abc7" becomes
+                        // When a text row or a surah title starts, the last character of the
+                        // previous verse's final run is its number glyph. It is split into its own
+                        // left-to-right run tagged "number", which keeps its font, size and
+                        // DataContext. For example, a run "abc7" becomes
                         // "abc" followed by "7". A one-character run moves whole and leaves an
                         // empty run behind.
                         var Lastinline = CurrenrtParagraph.Inlines.LastOrDefault() as Run;

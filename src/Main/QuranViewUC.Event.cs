@@ -102,7 +102,7 @@ namespace QuranWindows.UserControls.Main
             // The click time in ticks goes into Tag so that the two facing-page buttons can be
             // compared below. The later click wins. A Tag of "0" means the button is inactive.
             chk.Tag = System.DateTime.Now.Ticks; 
-            var user_fasil_dp = new SqliteDContextServiceUser();
+            using var user_fasil_dp = new SqliteDContextServiceUser();
             // Deletion is committed right away, before we know whether a new row will be added.
             var user_fasil_dplist = user_fasil_dp.user_fasil.Where(f => f.mashaf_id == App.QuranSetting.MoshafID).ToList();
             user_fasil_dp.user_fasil.RemoveRange(user_fasil_dplist);
@@ -166,7 +166,9 @@ namespace QuranWindows.UserControls.Main
 
                     if ((QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage.IsChecked ?? false))
                     {
-                        userFasil.page_id = App.QuranSetting.PageID;
+                        // The right page is the odd page of the spread, so an even current PageID
+                        // is moved back one, for example 6 becomes 5.
+                        userFasil.page_id = App.QuranSetting.PageID % 2 == 0 ? App.QuranSetting.PageID - 1 : App.QuranSetting.PageID;
                     }
                     else if ((QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage.IsChecked ?? false))
                     {
@@ -209,7 +211,7 @@ namespace QuranWindows.UserControls.Main
         private void MuAddToFavor_Click(object sender, RoutedEventArgs e)
         {
             user_favorites user_Favorites = new user_favorites();
-            SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
+            using SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
             if (App.QuranSetting.MoshafID <= 4)
             {
                 var ayasPage = sqliteDContext.ayah.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
@@ -292,7 +294,7 @@ namespace QuranWindows.UserControls.Main
                 popup.IsOpen = false;
             }
             user_notes user_Notes = new user_notes();
-            SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
+            using SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
             var user_NotesUSer = sqliteDContextUser.user_notes.ToList();
             if (App.QuranSetting.MoshafID <= 4)
             {

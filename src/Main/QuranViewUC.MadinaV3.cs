@@ -42,7 +42,7 @@ public partial class QuranViewUC
         txtPageNumber.FontSize = App.QuranSetting.Width / 20 - 4;
         txtHizb.FontSize = App.QuranSetting.Width / 20 - 4;
         textBlocks.ForEach(x => x.FontSize = App.QuranSetting.Width / 20 - 4);
-        SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
+        using SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
         var favoriteAyahPage = sqliteDContextUser.user_favorites.Where(
             x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
         var notesAyahPage = sqliteDContextUser.user_notes.Where(
@@ -84,11 +84,12 @@ public partial class QuranViewUC
             if (aya != item.ayah_number)
             {
                 //ايقونات الوقوف
-                if(item.Type == 1)
+                if(item.Type == 1 || item.Type == 0)
                 {
-                    // The first character of the last Type 1 run is split off into its own run
-                    // tagged "number". The remaining text stays in the original run, which keeps
-                    // the split-off glyph as the final inline.
+                    // When a text row or a surah title starts, the first character of the last
+                    // Type 1 run is split off into its own run tagged "number". The remaining text
+                    // stays in the original run, which keeps the split-off glyph as the final
+                    // inline.
                     var Inline = paragraph.Inlines.LastOrDefault() as Run;
                     if (Inline != null && !String.IsNullOrEmpty(Inline.Text))
                     {
@@ -104,9 +105,9 @@ public partial class QuranViewUC
                         {
                             txtA = Inline.Text.Remove(1);
                         }
-                        // When the incoming ayah is 1, a new surah begins. The line break ends the
-                        // previous surah's last line before its title banner.
-                        if (item.ayah_number == 1)
+                        // A title row, or an incoming ayah 1, begins a new surah. The line break
+                        // ends the previous surah's last line before its title banner.
+                        if (item.Type == 0 || item.ayah_number == 1)
                         {
                             txtA += "\u000b";
                         }

@@ -165,7 +165,7 @@ namespace QuranWindows.UserControls.Main
                     else
                     {
                         this.CulomnPostion = 3;
-                        this.culomnPostionLeft = 1;
+                        this.CulomnPostionLeft = 1;
                         GridLeftOrRightAction.SetValue(Grid.ColumnProperty, 3);
                         GridLeftAction.SetValue(Grid.ColumnProperty, 1);
                         ICoNext.FlowDirection = FlowDirection.RightToLeft;
@@ -208,7 +208,7 @@ namespace QuranWindows.UserControls.Main
             set
             {
                 this.culomnPostionLeft = value;
-                OnPropertyChanged("culomnPostionLeft");
+                OnPropertyChanged("CulomnPostionLeft");
             }
 
         }
