@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Net.Http;
 using System.Threading.Tasks;
 using QuranWindows.APIs.Services;
 using QuranWindows.Sqlite.DataModel;
@@ -15,16 +16,16 @@ public static class DownloadBooksCategoriesAuthorsInfo
     /// <summary>
     /// Fetches one page of books and stores them with the given Type (1 tafseer, 2 translation,
     /// 3 Quran sciences). New books are added; a book already stored is replaced only when
-    /// overwrite is true. The worker loop calls it without await and checks for cancel between
-    /// pages, so the work is done before it returns and the Task it gives is already complete.
-    /// Nothing is stored when the server gives no answer.
+    /// overwrite is true. The work is done before it returns: the worker loop waits for the Task
+    /// it gives and checks for cancel between pages. When the server gives no answer nothing is
+    /// stored and the Task fails, so the caller does not take the page as stored.
     /// </summary>
     public static Task FillElasticDataBooksAsync(BookCriteriaServiceAPI criteria, bool overwrite, int type)
     {
         var page = new BooksServiceAPI().GetBooksAsync<Books>(criteria).Result;
         if (page?.Data == null)
         {
-            return Task.CompletedTask;
+            return Task.FromException(new HttpRequestException("The book server gave no answer for page " + criteria.pageIndex + "."));
         }
         using var db = new SqliteDContextService();
         foreach (Books book in page.Data)
@@ -48,7 +49,8 @@ public static class DownloadBooksCategoriesAuthorsInfo
     /// incremental update of the three categories, in the background. Each category asks for the
     /// books changed since its stored date (the page's criteria and page sizes), stores every page
     /// and then stamps the date in the page's format. As on the page, a category whose first call
-    /// gives no answer, or no new book, keeps its date. Start-up does not wait for the task.
+    /// gives no answer, or no new book, keeps its date; a later page with no answer ends the
+    /// update, and the categories not yet stamped keep theirs. Start-up does not wait for the task.
     /// </summary>
     public static Task AutoUpdateBooksAsync()
     {
@@ -78,7 +80,7 @@ public static class DownloadBooksCategoriesAuthorsInfo
                 }
                 for (int page = 0; page <= first.Meta.LastPage; page++)
                 {
-                    FillElasticDataBooksAsync(Criteria(page), true, type);
+                    FillElasticDataBooksAsync(Criteria(page), true, type).Wait();
                 }
                 updated.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
                 user.SaveChanges();

@@ -26,8 +26,10 @@ namespace QuranWindows.UserControls.Settings
         int BookLimitTarjama = 0;
         int BookLimitAloum = 0;
         /// <summary>
-        /// cat, type and MetaBookAPI are shared by all three groups. Each group's button and worker
-        /// overwrite them.
+        /// cat, type and MetaBookAPI are shared by all three groups and set by the button clicked
+        /// last. Each group's worker is handed its category and type when it starts and keeps its
+        /// own first answer (MetaBookTafseer, MetaBookTarjama, MetaBookAloum), so a second group's
+        /// download does not change a running one.
         /// </summary>
         string cat; int type;
         settings SettingsUpdatedBookTafseer, SettingsUpdatedBookTarjama, SettingsUpdatedBookAloum, SettingsAutoUpdate;
@@ -35,6 +37,7 @@ namespace QuranWindows.UserControls.Settings
         BackgroundWorker workerBookTarjama = new BackgroundWorker();
         BackgroundWorker workerBookAloum = new BackgroundWorker();
         MetaModelAPI MetaBookAPI = new MetaModelAPI();
+        MetaModelAPI MetaBookTafseer, MetaBookTarjama, MetaBookAloum;
 
         private readonly SqliteDContextServiceUser dbUser = new SqliteDContextServiceUser();
         public UpdateAppUC()
@@ -120,8 +123,8 @@ namespace QuranWindows.UserControls.Settings
                 SettingsUpdatedBookTafseer = dbUser.Settings.Where(x => x.setting_name == "UpdatedDateBooksTafseer").FirstOrDefault();
                 // With the full-update radio selected, last_update is cleared on the tracked
                 // settings entity, so the query asks for every active book in the category rather
-                // than only those changed since the stored time. The completed handler later
-                // overwrites this value with the current time.
+                // than only those changed since the stored time. Once every page is stored, the
+                // completed handler overwrites this value with the current time.
                 SettingsUpdatedBookTafseer.setting_value = RdbLastUpdateInfo.IsChecked == true ? SettingsUpdatedBookTafseer.setting_value : null;
                 // Blocks the UI thread until the first page comes back; its Meta gives the page
                 // count and total that size the progress bar and the worker loop.
@@ -143,7 +146,7 @@ namespace QuranWindows.UserControls.Settings
                 {
                     return;
                 }
-                MetaBookAPI = API.Meta;
+                MetaBookAPI = MetaBookTafseer = API.Meta;
                 // Clamps the page size to the total so the progress text cannot pass the real
                 // count. For example, a total of 3 with a limit of 10 gives a limit of 3. A total
                 // of 0 sets the limit to 1, but the method then returns at the next check.
@@ -169,13 +172,16 @@ namespace QuranWindows.UserControls.Settings
                 txtTotalBooksTafseer.Text = MetaBookAPI.Total.ToString() + " " + Properties.Resources.Book;
                 if (!workerBookTafseer.IsBusy)
                 {
-                    workerBookTafseer.RunWorkerAsync();
+                    workerBookTafseer.RunWorkerAsync((cat, type));
                 }
                 iconDownloadedBookTafseer.Kind = MaterialDesignThemes.Wpf.PackIconKind.Pause;
             }
         }
         private void worker_DoWorkBookTafseer(object sender, DoWorkEventArgs e)
         {
+            // This run's category and type, as its button set them; a later click on another
+            // group's button changes the fields, not these.
+            var (cat, type) = ((string, int))e.Argument;
             if (workerBookTafseer.CancellationPending == true)
             {
                 return;
@@ -185,7 +191,7 @@ namespace QuranWindows.UserControls.Settings
                 // Walks page indices 0 through LastPage inclusive, so with LastPage 4 it requests
                 // five pages. The progress value reported is the page index, not a percentage,
                 // which matches the bar's Minimum and Maximum taken from the meta pages.
-                for (int i = 1; i <= (MetaBookAPI.LastPage + 1); i++)
+                for (int i = 1; i <= (MetaBookTafseer.LastPage + 1); i++)
                 {
                     (sender as BackgroundWorker).ReportProgress(i - 1);
                     // Checked before every page, so a cancel takes effect between page requests
@@ -196,9 +202,8 @@ namespace QuranWindows.UserControls.Settings
                     }
                     else
                     {
-                        // Reads cat and type from the shared fields when the page is requested.
-                        // These fields are set by whichever group button was clicked last, not
-                        // only by this group's button.
+                        // Waits until the page is stored; a page the server does not answer
+                        // ends the run with an error.
                         DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(
                             new BookCriteriaServiceAPI
                             { 
@@ -212,7 +217,7 @@ namespace QuranWindows.UserControls.Settings
                                 is_active = "1",
                                 with_books_having_docs = 0,
                                 lang = ""
-                            }, true, type);
+                            }, true, type).Wait();
 
                     }
                 }
@@ -231,21 +236,27 @@ namespace QuranWindows.UserControls.Settings
         }
         private void worker_RunWorkerCompletedBookTafseer(object sender, RunWorkerCompletedEventArgs e)
         {
-            // CancellationPending is still set after a cancelled run, so the tick icon only
-            // appears when every page was walked.
-            if (workerBookTafseer.CancellationPending == false)
+            iconDownloadedBookTafseer.FlowDirection = FlowDirection.LeftToRight; ;
+            txtCurrentBookTafseer.Text = MetaBookTafseer.Total.ToString() + " " + Properties.Resources.From;
+            // CancellationPending is still set after a cancelled run, so the tick icon and the
+            // new time only come when every page was stored; a cancelled or failed run keeps the
+            // old time, and the next incremental update asks for the missed books again.
+            if (workerBookTafseer.CancellationPending == false && e.Error == null)
             {
                 iconDownloadedBookTafseer.Kind = MaterialDesignThemes.Wpf.PackIconKind.CheckBold;
+                // Stored as a UTC time with a fixed pattern and the "en" culture, so the next
+                // incremental request sends last_update in the same form whatever the user's
+                // locale.
+                SettingsUpdatedBookTafseer.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
+                // The entity came from the same context, so Update and SaveChanges persist both
+                // this timestamp and any earlier change to it.
+                dbUser.Settings.Update(SettingsUpdatedBookTafseer);
+                dbUser.SaveChanges();
             }
-            iconDownloadedBookTafseer.FlowDirection = FlowDirection.LeftToRight; ;
-            txtCurrentBookTafseer.Text = MetaBookAPI.Total.ToString() + " " + Properties.Resources.From;
-            // Stored as a UTC time with a fixed pattern and the "en" culture, so the next
-            // incremental request sends last_update in the same form whatever the user's locale.
-            SettingsUpdatedBookTafseer.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
-            // The entity came from the same context, so Update and SaveChanges persist both this
-            // timestamp and any earlier change to it.
-            dbUser.Settings.Update(SettingsUpdatedBookTafseer);
-            dbUser.SaveChanges();
+            else
+            {
+                iconDownloadedBookTafseer.Kind = MaterialDesignThemes.Wpf.PackIconKind.Download;
+            }
         }
         private void btnDownloadBookInfoTarjama_Click(object sender, RoutedEventArgs e)
         {
@@ -293,7 +304,7 @@ namespace QuranWindows.UserControls.Settings
                 {
                     return;
                 }
-                MetaBookAPI = APIBook.Meta;
+                MetaBookAPI = MetaBookTarjama = APIBook.Meta;
                 // Clamps the page size to the total. A total of 0 leads to the "no new update"
                 // message below.
                 if (MetaBookAPI.Total == 0)
@@ -316,13 +327,16 @@ namespace QuranWindows.UserControls.Settings
                 txtTotalBooksTarjama.Text = MetaBookAPI.Total.ToString() + " " + Properties.Resources.Book;
                 if (!workerBookTarjama.IsBusy)
                 {
-                    workerBookTarjama.RunWorkerAsync();
+                    workerBookTarjama.RunWorkerAsync((cat, type));
                 }
                 iconDownloadedBookTarjama.Kind = MaterialDesignThemes.Wpf.PackIconKind.Pause;
             }
         }
         private void worker_DoWorkBookTarjama(object sender, DoWorkEventArgs e)
         {
+            // This run's category and type, as its button set them; a later click on another
+            // group's button changes the fields, not these.
+            var (cat, type) = ((string, int))e.Argument;
             if (workerBookTarjama.CancellationPending == true)
             {
                 return;
@@ -331,7 +345,7 @@ namespace QuranWindows.UserControls.Settings
             {
                 // Walks pages 0 through LastPage inclusive and reports each page index as
                 // progress.
-                for (int i = 1; i <= (MetaBookAPI.LastPage + 1); i++)
+                for (int i = 1; i <= (MetaBookTarjama.LastPage + 1); i++)
                 {
                     (sender as BackgroundWorker).ReportProgress(i - 1);
                     if (workerBookTarjama.CancellationPending == true)
@@ -353,7 +367,7 @@ namespace QuranWindows.UserControls.Settings
                                 is_active = "1",
                                 with_books_having_docs = 0,
                                 lang = ""
-                            }, true, type);
+                            }, true, type).Wait();
 
                     }
                 }
@@ -370,17 +384,22 @@ namespace QuranWindows.UserControls.Settings
         }
         private void worker_RunWorkerCompletedBookTarjama(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (workerBookTarjama.CancellationPending == false)
+            iconDownloadedBookTarjama.FlowDirection = FlowDirection.LeftToRight; ;
+            txtCurrentBookTarjama.Text = MetaBookTarjama.Total.ToString() + " " + Properties.Resources.From;
+            // As for the commentaries, only a run that stored every page stamps the time.
+            if (workerBookTarjama.CancellationPending == false && e.Error == null)
             {
                 iconDownloadedBookTarjama.Kind = MaterialDesignThemes.Wpf.PackIconKind.CheckBold;
+                // Uses the same UTC format and culture as the other groups, so last_update strings
+                // stay comparable.
+                SettingsUpdatedBookTarjama.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
+                dbUser.Settings.Update(SettingsUpdatedBookTarjama);
+                dbUser.SaveChanges();
             }
-            iconDownloadedBookTarjama.FlowDirection = FlowDirection.LeftToRight; ;
-            txtCurrentBookTarjama.Text = MetaBookAPI.Total.ToString() + " " + Properties.Resources.From;
-            // Uses the same UTC format and culture as the other groups, so last_update strings
-            // stay comparable.
-            SettingsUpdatedBookTarjama.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
-            dbUser.Settings.Update(SettingsUpdatedBookTarjama);
-            dbUser.SaveChanges();
+            else
+            {
+                iconDownloadedBookTarjama.Kind = MaterialDesignThemes.Wpf.PackIconKind.Download;
+            }
         }
         private void btnDownloadBookInfoAloum_Click(object sender, RoutedEventArgs e)
         {
@@ -424,7 +443,7 @@ namespace QuranWindows.UserControls.Settings
                 {
                     return;
                 }
-                MetaBookAPI = API.Meta;
+                MetaBookAPI = MetaBookAloum = API.Meta;
                 // Clamps the page size to the total. For example, a total of 40 with a limit of
                 // 100 gives 40.
                 if (MetaBookAPI.Total == 0)
@@ -447,13 +466,16 @@ namespace QuranWindows.UserControls.Settings
                 txtTotalBooksAloum.Text = MetaBookAPI.Total.ToString() + " " + Properties.Resources.Book;
                 if (!workerBookAloum.IsBusy)
                 {
-                    workerBookAloum.RunWorkerAsync();
+                    workerBookAloum.RunWorkerAsync((cat, type));
                 }
                 iconDownloadedBookAloum.Kind = MaterialDesignThemes.Wpf.PackIconKind.Pause;
             }
         }
         private void worker_DoWorkBookAloum(object sender, DoWorkEventArgs e)
         {
+            // This run's category and type, as its button set them; a later click on another
+            // group's button changes the fields, not these.
+            var (cat, type) = ((string, int))e.Argument;
             if (workerBookAloum.CancellationPending == true)
             {
                 return;
@@ -462,7 +484,7 @@ namespace QuranWindows.UserControls.Settings
             {
                 // Walks pages 0 through LastPage inclusive and reports each page index as
                 // progress.
-                for (int i = 1; i <= (MetaBookAPI.LastPage + 1); i++)
+                for (int i = 1; i <= (MetaBookAloum.LastPage + 1); i++)
                 {
                     (sender as BackgroundWorker).ReportProgress(i - 1);
                     if (workerBookAloum.CancellationPending == true)
@@ -484,7 +506,7 @@ namespace QuranWindows.UserControls.Settings
                                 is_active = "1",
                                 with_books_having_docs = 0,
                                 lang = ""
-                            }, true, type);
+                            }, true, type).Wait();
 
                     }
                 }
@@ -502,17 +524,22 @@ namespace QuranWindows.UserControls.Settings
         }
         private void worker_RunWorkerCompletedBookAloum(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (workerBookAloum.CancellationPending == false)
+            iconDownloadedBookAloum.FlowDirection = FlowDirection.LeftToRight;
+            txtCurrentBookAloum.Text = MetaBookAloum.Total.ToString() + " " + Properties.Resources.From;
+            // As for the commentaries, only a run that stored every page stamps the time.
+            if (workerBookAloum.CancellationPending == false && e.Error == null)
             {
                 iconDownloadedBookAloum.Kind = MaterialDesignThemes.Wpf.PackIconKind.CheckBold;
+                // Uses the same UTC format and culture, so the next incremental request sends
+                // this time back.
+                SettingsUpdatedBookAloum.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
+                dbUser.Settings.Update(SettingsUpdatedBookAloum);
+                dbUser.SaveChanges();
             }
-            iconDownloadedBookAloum.FlowDirection = FlowDirection.LeftToRight;
-            txtCurrentBookAloum.Text = MetaBookAPI.Total.ToString() + " " + Properties.Resources.From;
-            // Uses the same UTC format and culture, so the next incremental request sends this
-            // time back.
-            SettingsUpdatedBookAloum.setting_value = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.CreateSpecificCulture("en"));
-            dbUser.Settings.Update(SettingsUpdatedBookAloum);
-            dbUser.SaveChanges();
+            else
+            {
+                iconDownloadedBookAloum.Kind = MaterialDesignThemes.Wpf.PackIconKind.Download;
+            }
         }
         private void ChkAutoUpdateInfo_Checked(object sender, RoutedEventArgs e)
         {

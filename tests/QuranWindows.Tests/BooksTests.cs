@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using QuranWindows.APIs.Services;
@@ -86,7 +88,7 @@ public class BooksTests : TempDataFolder
     }
 
     [Fact]
-    public void FillElasticDataBooksAsyncStoresThePageAndOverwritesOnlyWhenAsked()
+    public async Task FillElasticDataBooksAsyncStoresThePageOverwritesOnlyWhenAskedAndFailsWithoutAnAnswer()
     {
         using (var db = new SqliteDContextService())
         {
@@ -94,7 +96,7 @@ public class BooksTests : TempDataFolder
             db.SaveChanges();
         }
 
-        DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(Tafseer(10, 0), false, 1);
+        await DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(Tafseer(10, 0), false, 1);
         using (var db = new SqliteDContextService())
         {
             Assert.Equal(new long[] { 1, 2, 3, 4 }, db.Books.OrderBy(b => b.id).Select(b => b.id));
@@ -103,12 +105,39 @@ public class BooksTests : TempDataFolder
             Assert.Equal(("old", 9), (kept.Title, kept.Type));
         }
 
-        DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(Tafseer(10, 0), true, 1);
+        await DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(Tafseer(10, 0), true, 1);
         using (var db = new SqliteDContextService())
         {
             var book = db.Books.Single(b => b.id == 4);
             Assert.Equal(("A Plain Commentary on the Quran", "Yusuf Adams", 1), (book.Title, book.Author_Name, book.Type));
         }
+
+        // The update page's worker waits for each page: a page with no answer must fail it.
+        SetApiUrl($"http://localhost:{FreePort()}/");
+        await Assert.ThrowsAsync<HttpRequestException>(() => DownloadBooksCategoriesAuthorsInfo.FillElasticDataBooksAsync(Tafseer(10, 0), true, 1));
+    }
+
+    /// <summary>A server whose every query has two pages: page 0 holds no book, page 1 fails.</summary>
+    private static HttpListener FailingSecondPage(int port)
+    {
+        var listener = new HttpListener();
+        listener.Prefixes.Add($"http://localhost:{port}/");
+        listener.Start();
+        Task.Run(async () =>
+        {
+            while (listener.IsListening)
+            {
+                var context = await listener.GetContextAsync();
+                using var response = context.Response;
+                if (context.Request.QueryString["page_index"] != "0")
+                {
+                    response.StatusCode = 500;
+                    continue;
+                }
+                response.OutputStream.Write(Encoding.UTF8.GetBytes("{\"data\":[],\"meta\":{\"total\":2,\"current_page\":0,\"last_page\":1}}"));
+            }
+        });
+        return listener;
     }
 
     [Fact]
@@ -132,6 +161,13 @@ public class BooksTests : TempDataFolder
         SetAutoUpdate("1");
         SetApiUrl($"http://localhost:{FreePort()}/");
         await DownloadBooksCategoriesAuthorsInfo.AutoUpdateBooksAsync();
+        // A page after the first with no answer: the update fails and stamps no date.
+        int failing = FreePort();
+        using (FailingSecondPage(failing))
+        {
+            SetApiUrl($"http://localhost:{failing}/");
+            await Assert.ThrowsAsync<AggregateException>(DownloadBooksCategoriesAuthorsInfo.AutoUpdateBooksAsync);
+        }
         Assert.Empty(Stamped());
         using (var db = new SqliteDContextService())
         {
