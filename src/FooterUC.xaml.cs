@@ -327,6 +327,10 @@ namespace QuranWindows.UserControls
                         App.QuranSetting.AyaID = App.QuranSetting.AyahSelect = hit.aya_id;
                     }
                     LoadQuranView(3);
+                    foreach (QuranViewUC item in QuranView3.ItemsControlCodeQuranPage.Items)
+                    {
+                        item.HighliteAyaImag(new Sqlite.DataModel.highlights { aya_id = hit.aya_id, sura_id = hit.sura_id, moshaf_id = hit.moshaf_id });
+                    }
                 }
 
                 // This view shows one page, so the footer shows a single number, unlike the pair

@@ -52,7 +52,7 @@ namespace QuranWindows.UserControls
 
             if (_winFormPdfHost == null) _winFormPdfHost = new MainForm();
             if (isFitWidth)
-                _winFormPdfHost.FitPage(global::PdfiumViewer.PdfViewerZoomMode.FitHeight);
+                _winFormPdfHost.FitPage(global::PdfiumViewer.PdfViewerZoomMode.FitWidth);
             else
                 _winFormPdfHost.FitPage(global::PdfiumViewer.PdfViewerZoomMode.None);
         }
