@@ -31,7 +31,7 @@ public static class GeneralSetting
     /// <summary>Keeps the three fonts in the Settings table, adding their rows the first time.</summary>
     public static void Save()
     {
-        var db = new SqliteDContextServiceUser();
+        using var db = new SqliteDContextServiceUser();
         foreach (var (name, font) in new[] { (nameof(QuranTitlesFont), QuranTitlesFont), (nameof(HafsFont), HafsFont), (nameof(NewMadina3HafsFont), NewMadina3HafsFont) })
         {
             var row = db.Settings.Find(name);

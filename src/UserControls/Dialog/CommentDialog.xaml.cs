@@ -24,7 +24,7 @@ namespace QuranWindows.UserControls.Dialog
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
             note.notes_text = txtComment.Text;
-            var sqliteDContextUser = new SqliteDContextServiceUser();
+            using var sqliteDContextUser = new SqliteDContextServiceUser();
             sqliteDContextUser.user_notes.Add(note);
             sqliteDContextUser.SaveChanges();
             IsCommentAdded = true;

@@ -69,7 +69,7 @@ namespace QuranWindows.Views.Popup
                 File.Delete(saves.save_file_path);
                 return;
             }
-            var sqliteDContextUser = new SqliteDContextServiceUser();
+            using var sqliteDContextUser = new SqliteDContextServiceUser();
             saves.save_ayah_id = App.QuranSetting.AyahSelect;
             saves.save_sura_id = App.QuranSetting.SuraID;
             saves.save_mushaf_id = App.QuranSetting.MoshafID;
@@ -81,7 +81,7 @@ namespace QuranWindows.Views.Popup
             }
             else
             {
-                var sqliteDContext = new SqliteDContextService();
+                using var sqliteDContext = new SqliteDContextService();
                 saves.save_page_id = sqliteDContext.ayah_madina.Where(g => g.ayah_number == saves.save_ayah_id && g.surah_id == saves.save_sura_id && g.Masahef_id == saves.save_mushaf_id)
                     .Select(g => (long?)g.page_id).FirstOrDefault()
                     ?? sqliteDContext.ayah.Where(x => x.ayah_number == saves.save_ayah_id && x.surah_id == saves.save_sura_id).Select(x => x.page_id).FirstOrDefault();
@@ -117,7 +117,7 @@ namespace QuranWindows.Views.Popup
         private void btnDelete_Click(object sender, RoutedEventArgs e)
         {
             StopPlaying();
-            var sqliteDContextUser = new SqliteDContextServiceUser();
+            using var sqliteDContextUser = new SqliteDContextServiceUser();
             sqliteDContextUser.user_saves.Remove(saves);
             sqliteDContextUser.SaveChanges();
             File.Delete(saves.save_file_path);
