@@ -43,7 +43,7 @@ public partial class PlayerUC : UserControl
         telawa = new TelawaStartEnd();
         long first = App.QuranSetting.PageID;
         long last = HomePage.ActivePage == HomePage.PageType.QuranOnePage ? first + 1 : first;
-        var content = new SqliteDContextService();
+        using var content = new SqliteDContextService();
         if (App.QuranSetting.MoshafID <= 4)
         {
             telawa.AyahList = content.ayah_madina.Where(a => a.Masahef_id == App.QuranSetting.MoshafID && a.page_id >= first && a.page_id <= last
@@ -52,7 +52,8 @@ public partial class PlayerUC : UserControl
         }
         else
         {
-            telawa.AyahListImagMoshaf = new SqliteDContextServiceUser().highlights.Where(h => h.moshaf_id == App.QuranSetting.MoshafID
+            using var user = new SqliteDContextServiceUser();
+            telawa.AyahListImagMoshaf = user.highlights.Where(h => h.moshaf_id == App.QuranSetting.MoshafID
                 && h.page_id >= first && h.page_id <= last && h.type == 0).OrderBy(h => h.page_id).ThenBy(h => h.id).AsEnumerable()
                 .DistinctBy(h => (h.sura_id, h.aya_id)).ToList();
         }
