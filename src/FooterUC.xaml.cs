@@ -27,7 +27,6 @@ using QuranWindows.Sqlite.UserEngine;
 using QuranWindows.Models;
 using QuranWindows.Properties;
 using QuranWindows.PdfiumViewer;
-using GalaSoft.MvvmLight.Messaging;
 
 
 namespace QuranWindows.UserControls
