@@ -39,29 +39,29 @@ namespace QuranWindows.UserControls.Main
             // The header texts share one size. For example, Width 600 gives 600/20 - 4 = 26.
             txtSurah.FontSize = txtPart.FontSize = txtHizb.FontSize = txtPageNumber.FontSize = (int)(App.QuranSetting.Width / 20) - 4;
             var ListFav = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var ListNot = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var ListBook = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListNotes = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListRecords = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
             // The page bookmark is looked up by the MoshafID setting, not by the moshafId
             // argument.
             var BookMarkForPage = sqliteDContextUser.user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
             // The font family name pads the page number to three digits: page 7 gives ".#QCF2007",
             // page 45 gives ".#QCF2045", and page 123 gives ".#QCF2123".
-            string Qsort = ".#QCF2001";
+            string fontName = ".#QCF2001";
             if (pageNumber < 10)
             {
-                Qsort = ".#QCF200" + pageNumber;
+                fontName = ".#QCF200" + pageNumber;
             }
 
             else if (pageNumber < 100)
             {
-                Qsort = ".#QCF20" + pageNumber;
+                fontName = ".#QCF20" + pageNumber;
             }
             else
             {
-                Qsort = ".#QCF2" + pageNumber;
+                fontName = ".#QCF2" + pageNumber;
             }
-            System.Windows.Media.FontFamily custFontFamilyFav = new System.Windows.Media.FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/NewMadina/"), Qsort);
-            NewMadinaFont = custFontFamilyFav;
+            System.Windows.Media.FontFamily pageFont = new System.Windows.Media.FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/NewMadina/"), fontName);
+            NewMadinaFont = pageFont;
 
 
             // The toggle mirrors whether this page has a bookmark, so it is reset on every load.
@@ -74,20 +74,20 @@ namespace QuranWindows.UserControls.Main
                 RdbtnMuMarkOnPage.IsChecked = false;
             }
 
-            Paragraph paragraphParagraph = new Paragraph();
+            Paragraph paragraph = new Paragraph();
 
             var pageDataList = sqliteDContext.ayah_madina.Where(a => a.page_id == pageNumber && a.Masahef_id == moshafId).ToList();
             string sumTextLine = "";
             long lineNumber = 0;
-            long AyahNumber = 0;
+            long ayahNumber = 0;
             List<user_favorites> currentAyahFav = new List<user_favorites>();
-            List<user_notes> currentAyahNot = new List<user_notes>();
-            List<user_saves> currentAyaBook = new List<user_saves>();
+            List<user_notes> currentAyahNotes = new List<user_notes>();
+            List<user_saves> currentAyahRecords = new List<user_saves>();
             foreach (ayah_madina item in pageDataList)
             {
-                if (AyahNumber != item.ayah_number)
+                if (ayahNumber != item.ayah_number)
                 {
-                    if (item.Type == 1 || item.Type == 0)
+                    if (item.Type == (int)ayah_madina_type.text || item.Type == (int)ayah_madina_type.sura_title)
                     {
                         // At the start of each new ayah of Type 1, or of a surah title, the
                         // previous ayah's final character is split into its own left-to-right run
@@ -95,11 +95,11 @@ namespace QuranWindows.UserControls.Main
                         // SkipLast(1) skips the 0.01-size spacer that follows every word, so the
                         // word before it is what gets split. The new run keeps that word's font,
                         // size and DataContext.
-                        if (paragraphParagraph.Inlines.SkipLast(1).LastOrDefault() is Run lastRun && !string.IsNullOrEmpty(lastRun.Text.Trim()))
+                        if (paragraph.Inlines.SkipLast(1).LastOrDefault() is Run lastRun && !string.IsNullOrEmpty(lastRun.Text.Trim()))
                         {
-                            var Data = lastRun.DataContext;
+                            var dataContext = lastRun.DataContext;
                             var font = lastRun.FontFamily;
-                            var fonsize = lastRun.FontSize;
+                            var fontSize = lastRun.FontSize;
                             var number = "";
                             if (lastRun.Text.Length == 1)
                             {
@@ -110,7 +110,7 @@ namespace QuranWindows.UserControls.Main
                                 number = lastRun.Text.Remove(0, lastRun.Text.Length - 1);
                             }
                             lastRun.Text = lastRun.Text.Remove(lastRun.Text.Length - 1);
-                            paragraphParagraph.Inlines.Add(new Run(number) { FontFamily = font, FlowDirection = FlowDirection.LeftToRight, FontSize = fonsize, DataContext = Data, Tag = "number" });
+                            paragraph.Inlines.Add(new Run(number) { FontFamily = font, FlowDirection = FlowDirection.LeftToRight, FontSize = fontSize, DataContext = dataContext, Tag = "number" });
                         }
 
                     }
@@ -119,56 +119,55 @@ namespace QuranWindows.UserControls.Main
                     // from the page lists so they cannot be matched again.
                     if (currentAyahFav is not null && currentAyahFav.Count > 0)
                     {
-                        paragraphParagraph.Inlines.Add(AddFavorit(item, currentAyahFav[0]));
+                        paragraph.Inlines.Add(AddFavorit(item, currentAyahFav[0]));
 
-                        foreach (user_favorites itemrewNot in currentAyahFav)
+                        foreach (user_favorites favorite in currentAyahFav)
                         {
-                            ListFav.Remove(itemrewNot);
+                            ListFav.Remove(favorite);
                         }
                         currentAyahFav = null;
                     }
-                    if (currentAyahNot is not null && currentAyahNot.Count > 0)
+                    if (currentAyahNotes is not null && currentAyahNotes.Count > 0)
                     {
-                        paragraphParagraph.Inlines.Add(AddNote(item, currentAyahNot[0]));
-                        foreach (user_notes itemrewFav in currentAyahNot)
+                        paragraph.Inlines.Add(AddNote(item, currentAyahNotes[0]));
+                        foreach (user_notes note in currentAyahNotes)
                         {
-                            ListNot.Remove(itemrewFav);
+                            ListNotes.Remove(note);
                         }
                     }
-                    if (currentAyaBook is not null && currentAyaBook.Count > 0)
+                    if (currentAyahRecords is not null && currentAyahRecords.Count > 0)
                     {
-                        paragraphParagraph.Inlines.Add(AddRecorder(item, currentAyaBook[0]));
-                        foreach (user_saves itemrewBook in currentAyaBook)
+                        paragraph.Inlines.Add(AddRecorder(item, currentAyahRecords[0]));
+                        foreach (user_saves record in currentAyahRecords)
                         {
-                            ListBook.Remove(itemrewBook);
+                            ListRecords.Remove(record);
                         }
-                        currentAyaBook = null;
+                        currentAyahRecords = null;
                     }
                     // Matching uses both ayah and surah, because one page can hold the same ayah
                     // number from two surahs. The change test above compares only ayah_number,
                     // though.
                     currentAyahFav = ListFav.Where(x => x.favorite_ayah_id == item.ayah_number && x.favorite_sura_id == item.surah_id && x.Rawaya_id== App.QuranSetting.RewayID).ToList();
 
-                    currentAyahNot = ListNot.Where(x => x.notes_ayah_id == item.ayah_number && x.notes_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                    currentAyaBook = ListBook.Where(x => x.save_ayah_id == item.ayah_number && x.save_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                    AyahNumber = item.ayah_number;
+                    currentAyahNotes = ListNotes.Where(x => x.notes_ayah_id == item.ayah_number && x.notes_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                    currentAyahRecords = ListRecords.Where(x => x.save_ayah_id == item.ayah_number && x.save_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                    ayahNumber = item.ayah_number;
                 }
                 if (item.Type == (int)ayah_madina_type.sura_title)
                 {
-                    ImageBrush buffeImageBrush = new ImageBrush();
-                    var tubffeimaeg = new Image();
-                    tubffeimaeg.Source = new BitmapImage(new Uri("pack://application:,,,/QuranWindows;component/assets/SurahTitle-Light.png"));
-                    buffeImageBrush.ImageSource = tubffeimaeg.Source;
-                    Paragraph paragraphSP = new Paragraph();
-                    var imggrid = new Grid();
-                    imggrid.Background = buffeImageBrush;
+                    ImageBrush titleImageBrush = new ImageBrush();
+                    var titleImage = new Image();
+                    titleImage.Source = new BitmapImage(new Uri("pack://application:,,,/QuranWindows;component/assets/SurahTitle-Light.png"));
+                    titleImageBrush.ImageSource = titleImage.Source;
+                    var titleGrid = new Grid();
+                    titleGrid.Background = titleImageBrush;
                     // Surah headers are taller on pages 1 and 2 (Hight/14 instead of Hight/23) and
                     // sit 25 units narrower than the view.
-                    imggrid.Height = (pageNumber == 1 || pageNumber == 2 ) ?  App.QuranSetting.Hight / 14 : App.QuranSetting.Hight / 23;
-                    imggrid.Width = App.QuranSetting.Width - 25;
-                    imggrid.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
-                    imggrid.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
-                    imggrid.Children.Add(new TextBlock()
+                    titleGrid.Height = (pageNumber == 1 || pageNumber == 2 ) ?  App.QuranSetting.Hight / 14 : App.QuranSetting.Hight / 23;
+                    titleGrid.Width = App.QuranSetting.Width - 25;
+                    titleGrid.VerticalAlignment = System.Windows.VerticalAlignment.Bottom;
+                    titleGrid.HorizontalAlignment = System.Windows.HorizontalAlignment.Right;
+                    titleGrid.Children.Add(new TextBlock()
                     {
                         Text = item.Text.Replace("ﮌ", ""),
                         LineStackingStrategy = LineStackingStrategy.BlockLineHeight,
@@ -177,17 +176,17 @@ namespace QuranWindows.UserControls.Main
                         FontFamily = QuranTitlesFont,
                         FontSize = (pageNumber == 1 || pageNumber == 2 )   ? bufferWidth - 2 : bufferWidth-5
                     });
-                    paragraphParagraph.Inlines.Add(imggrid);
-                    paragraphParagraph.TextAlignment = TextAlignment.Center;
-                    paragraphParagraph.Foreground = new SolidColorBrush(Colors.Black);
+                    paragraph.Inlines.Add(titleGrid);
+                    paragraph.TextAlignment = TextAlignment.Center;
+                    paragraph.Foreground = new SolidColorBrush(Colors.Black);
                 }
                 if (item.Type == (int)ayah_madina_type.besmellah)
                 {
                     // The invocation is always drawn with the page-1 font, whatever page is shown.
                     // Its trailing "\v" ends the line.
-                    System.Windows.Media.FontFamily custFontFamilyltem = new System.Windows.Media.FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/NewMadina/"), ".#QCF2001");
-                    paragraphParagraph.Inlines.Add(new Run($"ﱁ ﱂ ﱃ ﱄ\v") { FontFamily = custFontFamilyltem, FontSize = bufferWidth });
-                    paragraphParagraph.TextAlignment = TextAlignment.Center;
+                    System.Windows.Media.FontFamily besmellahFont = new System.Windows.Media.FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/NewMadina/"), ".#QCF2001");
+                    paragraph.Inlines.Add(new Run("ﱁ ﱂ ﱃ ﱄ\v") { FontFamily = besmellahFont, FontSize = bufferWidth });
+                    paragraph.TextAlignment = TextAlignment.Center;
                     // The invocation clears sumTextLine, so the next text line does not begin with
                     // a break.
                     sumTextLine = "";
@@ -199,25 +198,25 @@ namespace QuranWindows.UserControls.Main
                     if (lineNumber == item.line_number)
                     {
                         sumTextLine += item.Text;
-                        string[] Textlines = item.Text.Trim().Split(' ');
+                        string[] words = item.Text.Trim().Split(' ');
                         
-                        foreach (string line in Textlines)
+                        foreach (string word in words)
                         {
-                            if (line.ToString() != " ")
+                            if (word != " ")
                             {
 
                                 // Only the page whose font source is ".#QCF2207" gets an extra
                                 // visible space before this glyph.
-                                if (line == "ﱓ" && custFontFamilyFav.Source == ".#QCF2207")
+                                if (word == "ﱓ" && pageFont.Source == ".#QCF2207")
                                 {
 
-                                    paragraphParagraph.Inlines.Add(new Run(" ") { FontSize = 18.1, DataContext = item });
+                                    paragraph.Inlines.Add(new Run(" ") { FontSize = 18.1, DataContext = item });
                                 }
-                                paragraphParagraph.Inlines.Add(new Run(line) { FontFamily = custFontFamilyFav, FontSize = bufferWidth, DataContext = item });
+                                paragraph.Inlines.Add(new Run(word) { FontFamily = pageFont, FontSize = bufferWidth, DataContext = item });
                                 // The near-zero spacer keeps each word a separate Run without
                                 // widening the line. Both the number split and the trailing
                                 // markers depend on it being the last inline.
-                                paragraphParagraph.Inlines.Add(new Run(" ") { FontSize = 0.01, DataContext = item });
+                                paragraph.Inlines.Add(new Run(" ") { FontSize = 0.01, DataContext = item });
                             }
                         }
 
@@ -229,15 +228,15 @@ namespace QuranWindows.UserControls.Main
                         // header or the opening invocation, since both clear sumTextLine.
                         if (!string.IsNullOrEmpty(sumTextLine))
                         {
-                            paragraphParagraph.Inlines.Add(new Run("\v") { FontSize = 0.01, DataContext = item });
+                            paragraph.Inlines.Add(new Run("\v") { FontSize = 0.01, DataContext = item });
                         }
-                        string[] Textlines = item.Text.Trim().Split(' ');
-                        foreach (string line in Textlines)
+                        string[] words = item.Text.Trim().Split(' ');
+                        foreach (string word in words)
                         {
-                            if (line.ToString() != " ")
+                            if (word != " ")
                             {
-                                paragraphParagraph.Inlines.Add(new Run(line) { FontFamily = custFontFamilyFav, FontSize = bufferWidth, DataContext = item });
-                                paragraphParagraph.Inlines.Add(new Run(" ") { FontSize = 0.01, DataContext = item });
+                                paragraph.Inlines.Add(new Run(word) { FontFamily = pageFont, FontSize = bufferWidth, DataContext = item });
+                                paragraph.Inlines.Add(new Run(" ") { FontSize = 0.01, DataContext = item });
                             }
                         }
                         sumTextLine = "";
@@ -249,12 +248,12 @@ namespace QuranWindows.UserControls.Main
             // The last ayah on the page has no following ayah to trigger the split, so its final
             // character is split off here the same way. This relies on the last inline being the
             // 0.01 spacer.
-            Run lastRunEnd = paragraphParagraph.Inlines.SkipLast(1).LastOrDefault() as Run;
+            Run lastRunEnd = paragraph.Inlines.SkipLast(1).LastOrDefault() as Run;
             if (lastRunEnd is not null && !string.IsNullOrEmpty(lastRunEnd.Text))
             {
-                var Data = lastRunEnd.DataContext;
+                var dataContext = lastRunEnd.DataContext;
                 var font = lastRunEnd.FontFamily;
-                var fonsize = lastRunEnd.FontSize;
+                var fontSize = lastRunEnd.FontSize;
                 var number = "";
                 if (lastRunEnd.Text.Length == 1)
                 {
@@ -265,7 +264,7 @@ namespace QuranWindows.UserControls.Main
                     number = lastRunEnd.Text.Remove(0, lastRunEnd.Text.Length - 1);
                 }
                 lastRunEnd.Text = lastRunEnd.Text.Remove(lastRunEnd.Text.Length - 1);
-                paragraphParagraph.Inlines.Add(new Run(number) { FontFamily = font, FlowDirection = FlowDirection.LeftToRight, FontSize = fonsize, DataContext = Data, Tag = "number" });
+                paragraph.Inlines.Add(new Run(number) { FontFamily = font, FlowDirection = FlowDirection.LeftToRight, FontSize = fontSize, DataContext = dataContext, Tag = "number" });
 
             }
             // The paragraph is added to the document only when the last text line has content. The
@@ -274,37 +273,37 @@ namespace QuranWindows.UserControls.Main
             {
                 if (currentAyahFav is not null && currentAyahFav.Count > 0)
                 {
-                    paragraphParagraph.Inlines.Add(AddFavorit(pageDataList.LastOrDefault(), currentAyahFav[0]));
-                    foreach (user_favorites itemrewNot in currentAyahFav)
+                    paragraph.Inlines.Add(AddFavorit(pageDataList.LastOrDefault(), currentAyahFav[0]));
+                    foreach (user_favorites favorite in currentAyahFav)
                     {
-                        ListFav.Remove(itemrewNot);
+                        ListFav.Remove(favorite);
                     }
                     currentAyahFav = null;
                 }
-                if (currentAyahNot is not null && currentAyahNot.Count > 0)
+                if (currentAyahNotes is not null && currentAyahNotes.Count > 0)
                 {
-                    paragraphParagraph.Inlines.Add(AddNote(pageDataList.LastOrDefault(), currentAyahNot[0]));
-                    foreach (user_notes itemrewFav in currentAyahNot)
+                    paragraph.Inlines.Add(AddNote(pageDataList.LastOrDefault(), currentAyahNotes[0]));
+                    foreach (user_notes note in currentAyahNotes)
                     {
-                        ListNot.Remove(itemrewFav);
+                        ListNotes.Remove(note);
                     }
-                    currentAyahNot = null;
+                    currentAyahNotes = null;
                 }
-                if (currentAyaBook is not null && currentAyaBook.Count > 0)
+                if (currentAyahRecords is not null && currentAyahRecords.Count > 0)
                 {
-                    paragraphParagraph.Inlines.Add(AddRecorder(pageDataList.LastOrDefault(), currentAyaBook[0]));
-                    foreach (user_saves itemrewBook in currentAyaBook)
+                    paragraph.Inlines.Add(AddRecorder(pageDataList.LastOrDefault(), currentAyahRecords[0]));
+                    foreach (user_saves record in currentAyahRecords)
                     {
-                        ListBook.Remove(itemrewBook);
+                        ListRecords.Remove(record);
                     }
-                    currentAyaBook = null;
+                    currentAyahRecords = null;
                 }
-                paragraphParagraph.TextAlignment = TextAlignment.Center;
+                paragraph.TextAlignment = TextAlignment.Center;
                 // BlockLineHeight with bufferHeight gives every line the same fixed height,
                 // whatever glyph sizes it holds.
-                paragraphParagraph.LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
-                paragraphParagraph.LineHeight = bufferHeight;
-                flowDocumentScrollViewer.Document.Blocks.Add(paragraphParagraph);
+                paragraph.LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                paragraph.LineHeight = bufferHeight;
+                flowDocumentScrollViewer.Document.Blocks.Add(paragraph);
             }
 
             // Page info is built only when the page has rows.
