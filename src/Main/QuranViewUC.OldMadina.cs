@@ -43,9 +43,9 @@ namespace QuranWindows.UserControls.Main
 
             // User markers are read once per page for the current reading, then matched to verses
             // in memory.
-            var LessonFavorit = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var LessonNotes = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-            var LessonSave = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListFav = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListNotes = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+            var ListRecords = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
 
             // The page bookmark checks the moshaf from the settings, not the moshafId argument.
             if (sqliteDContextUser.user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == App.QuranSetting.MoshafID).FirstOrDefault() != null)
@@ -73,24 +73,24 @@ namespace QuranWindows.UserControls.Main
             }
             #region OldMadina
             FontFamily OldMadinafont = new FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/OldMadina/"), fontname);
-            Paragraph CurrenrtParagraph = new Paragraph();
+            Paragraph paragraph = new Paragraph();
             // Rows are used in the order the query returns them; line and verse tracking depends
             // on that order.
-            var lessons = sqliteDContext.ayah_madina.Where(a => a.page_id == pageNumber && a.Masahef_id == moshafId).ToList();
-            string currenerLine = "";
+            var pageDataList = sqliteDContext.ayah_madina.Where(a => a.page_id == pageNumber && a.Masahef_id == moshafId).ToList();
+            string sumTextLine = "";
             long currentLine = 0;
             long ayah_number = 0;
 
-            List<user_favorites> currentLessonFavorit = new List<user_favorites>();
-            List<user_notes> currentLessonNotes = new List<user_notes>();
-            List<user_saves> currentLessonSave = new List<user_saves>();
-            foreach (var item in lessons)
+            List<user_favorites> currentAyahFav = new List<user_favorites>();
+            List<user_notes> currentAyahNotes = new List<user_notes>();
+            List<user_saves> currentAyahRecords = new List<user_saves>();
+            foreach (var item in pageDataList)
             {
                 // A change of ayah_number marks the end of the previous verse, so its number glyph
                 // and pending markers are emitted here, before any run of the new verse.
                 if (ayah_number != item.ayah_number)
                 {
-                    if (item.Type == 1 || item.Type == 0)
+                    if (item.Type == (int)ayah_madina_type.text || item.Type == (int)ayah_madina_type.sura_title)
                     {
                         // When a text row or a surah title starts, the last character of the
                         // previous verse's final run is its number glyph. It is split into its own
@@ -98,7 +98,7 @@ namespace QuranWindows.UserControls.Main
                         // DataContext. For example, a run "abc7" becomes
                         // "abc" followed by "7". A one-character run moves whole and leaves an
                         // empty run behind.
-                        var Lastinline = CurrenrtParagraph.Inlines.LastOrDefault() as Run;
+                        var Lastinline = paragraph.Inlines.LastOrDefault() as Run;
                         if (Lastinline != null)
                         {
                             if (!string.IsNullOrEmpty(Lastinline.Text))
@@ -117,7 +117,7 @@ namespace QuranWindows.UserControls.Main
                                 }
                                 Lastinline.Text = Lastinline.Text.Remove(Lastinline.Text.Length - 1);
 
-                                CurrenrtParagraph.Inlines.Add(new Run(ayanumber)
+                                paragraph.Inlines.Add(new Run(ayanumber)
                                 {
                                     FontFamily = LstFontFamily,
                                     FlowDirection = FlowDirection.LeftToRight,
@@ -128,43 +128,43 @@ namespace QuranWindows.UserControls.Main
                             }
                         }
                     }
-                    if (currentLessonFavorit != null && currentLessonFavorit.Count > 0)
+                    if (currentAyahFav != null && currentAyahFav.Count > 0)
                     {
-                        CurrenrtParagraph.Inlines.Add(AddFavorit(item, currentLessonFavorit[0]));
-                        foreach (var fav in currentLessonFavorit)
+                        paragraph.Inlines.Add(AddFavorit(item, currentAyahFav[0]));
+                        foreach (var fav in currentAyahFav)
                         {
                             // Removing matched rows from the page-wide list means one verse's
                             // markers are never matched twice.
-                            LessonFavorit.Remove(fav);
+                            ListFav.Remove(fav);
                         }
                         // Null keeps the same markers from being added again; the lists are
                         // rebuilt at the line below for the new verse.
-                        currentLessonFavorit = null;
+                        currentAyahFav = null;
                     }
-                    if (currentLessonNotes != null && currentLessonNotes.Count > 0)
+                    if (currentAyahNotes != null && currentAyahNotes.Count > 0)
                     {
-                        CurrenrtParagraph.Inlines.Add(AddNote(item, currentLessonNotes[0]));
-                        foreach (var fav in currentLessonNotes)
+                        paragraph.Inlines.Add(AddNote(item, currentAyahNotes[0]));
+                        foreach (var note in currentAyahNotes)
                         {
-                            LessonNotes.Remove(fav);
+                            ListNotes.Remove(note);
                         }
-                        currentLessonNotes = null;
+                        currentAyahNotes = null;
                     }
-                    if (currentLessonSave != null && currentLessonSave.Count > 0)
+                    if (currentAyahRecords != null && currentAyahRecords.Count > 0)
                     {
-                        CurrenrtParagraph.Inlines.Add(AddRecorder(item, currentLessonSave[0]));
-                        foreach (var fav in currentLessonSave)
+                        paragraph.Inlines.Add(AddRecorder(item, currentAyahRecords[0]));
+                        foreach (var record in currentAyahRecords)
                         {
-                            LessonSave.Remove(fav);
+                            ListRecords.Remove(record);
                         }
-                        currentLessonSave = null;
+                        currentAyahRecords = null;
                     }
                     // Markers found for the verse that starts here are held until the next
                     // boundary, so each icon lands after its verse text. Matching uses both ayah
                     // and surah, because a page can hold verse 1 of two surahs.
-                    currentLessonFavorit = LessonFavorit.Where(x => x.favorite_ayah_id == item.ayah_number && x.favorite_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                    currentLessonNotes = LessonNotes.Where(x => x.notes_ayah_id == item.ayah_number && x.notes_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                    currentLessonSave = LessonSave.Where(x => x.save_ayah_id == item.ayah_number && x.save_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                    currentAyahFav = ListFav.Where(x => x.favorite_ayah_id == item.ayah_number && x.favorite_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                    currentAyahNotes = ListNotes.Where(x => x.notes_ayah_id == item.ayah_number && x.notes_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                    currentAyahRecords = ListRecords.Where(x => x.save_ayah_id == item.ayah_number && x.save_sura_id == item.surah_id && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
 
 
                     ayah_number = item.ayah_number;
@@ -174,7 +174,7 @@ namespace QuranWindows.UserControls.Main
                 item.Text = WebUtility.HtmlDecode(item.Text);
                 // Type 0 draws a surah banner over the whole width; pages 1 and 2 get a taller
                 // banner and full-size title text.
-                if (item.Type == 0)//Surah title
+                if (item.Type == (int)ayah_madina_type.sura_title)
                 {
                     ImageBrush imageBrush = new ImageBrush();
                     Image image = new Image();
@@ -199,31 +199,31 @@ namespace QuranWindows.UserControls.Main
                         FontSize = (pageNumber == 1 || pageNumber == 2) ? FontSizeText : FontSizeText * 0.6
                     });
 
-                    CurrenrtParagraph.Inlines.Add(grid);
-                    CurrenrtParagraph.TextAlignment = TextAlignment.Center;
-                    CurrenrtParagraph.Foreground = new SolidColorBrush(Colors.Black);
+                    paragraph.Inlines.Add(grid);
+                    paragraph.TextAlignment = TextAlignment.Center;
+                    paragraph.Foreground = new SolidColorBrush(Colors.Black);
                 }
                 // Type 4 is the Bismillah, always drawn in the first NewMadina font whatever the
                 // page.
-                if (item.Type == 4)//Bismillah
+                if (item.Type == (int)ayah_madina_type.besmellah)
                 {
                     FontFamily NewMedinaFont = new FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/ar/NewMadina/"), ".#QCF2001");
-                    CurrenrtParagraph.Inlines.Add(new Run("ﱁ ﱂ ﱃ ﱄ\v")
+                    paragraph.Inlines.Add(new Run("ﱁ ﱂ ﱃ ﱄ\v")
                     {
                         FontFamily = NewMedinaFont,
                         FontSize = (pageNumber == 1 || pageNumber == 2) ? FontSizeText - 5 : FontSizeText
                     });
-                    CurrenrtParagraph.TextAlignment = TextAlignment.Center;
+                    paragraph.TextAlignment = TextAlignment.Center;
                     // Clearing the line buffer stops the next ayah line from adding a second
                     // break, since the Bismillah run already ends in "\v".
-                    currenerLine = "";
+                    sumTextLine = "";
                 }
-                else if (item.Type == 1)// ayah text
+                else if (item.Type == (int)ayah_madina_type.text)
                 {
                     if (currentLine == item.line_number)
                     {
-                        currenerLine += item.Text;
-                        CurrenrtParagraph.Inlines.Add(new Run(item.Text)
+                        sumTextLine += item.Text;
+                        paragraph.Inlines.Add(new Run(item.Text)
                         {
                             FontFamily = OldMadinafont,
                             FontSize = FontSizeText,
@@ -235,13 +235,13 @@ namespace QuranWindows.UserControls.Main
                         // A near-zero-size vertical tab breaks the line without adding height, so
                         // each database line_number starts a new visual line. It is skipped when
                         // no line has started yet, so the first line gets no leading break.
-                        if (!string.IsNullOrEmpty(currenerLine))
-                            CurrenrtParagraph.Inlines.Add(new Run("\v")
+                        if (!string.IsNullOrEmpty(sumTextLine))
+                            paragraph.Inlines.Add(new Run("\v")
                             {
                                 FontSize = .01,
                                 DataContext = item
                             });
-                        CurrenrtParagraph.Inlines.Add(new Run(item.Text)
+                        paragraph.Inlines.Add(new Run(item.Text)
                         {
                             FontFamily = OldMadinafont,
 
@@ -250,15 +250,15 @@ namespace QuranWindows.UserControls.Main
                         });
                         // The buffer restarts with this row's text; currentLine now tracks the
                         // line being filled.
-                        currenerLine = "";
+                        sumTextLine = "";
                         currentLine = item.line_number;
-                        currenerLine = item.Text;
+                        sumTextLine = item.Text;
                     }
                 }
             }
             // The same number-glyph split as inside the loop, applied to the final verse, which no
             // later verse triggers.
-            var Lastline = CurrenrtParagraph.Inlines.LastOrDefault() as Run;
+            var Lastline = paragraph.Inlines.LastOrDefault() as Run;
             if (Lastline != null)
             {
                 if (!string.IsNullOrEmpty(Lastline.Text))
@@ -276,7 +276,7 @@ namespace QuranWindows.UserControls.Main
                         ayanumber = Lastline.Text.Remove(0, Lastline.Text.Length - 1);//Last number
                     }
                     Lastline.Text = Lastline.Text.Remove(Lastline.Text.Length - 1);
-                    CurrenrtParagraph.Inlines.Add(new Run(ayanumber)
+                    paragraph.Inlines.Add(new Run(ayanumber)
                     {
                         FontFamily = LstFontFamily,
                         FontSize = fontsize,
@@ -289,49 +289,49 @@ namespace QuranWindows.UserControls.Main
 
             // The page's last verse has no following boundary, so its pending markers are flushed
             // here and anchored to the last row of the page.
-            if (currentLessonFavorit != null && currentLessonFavorit.Count > 0)
+            if (currentAyahFav != null && currentAyahFav.Count > 0)
             {
-                CurrenrtParagraph.Inlines.Add(AddFavorit(lessons.LastOrDefault(), currentLessonFavorit[0]));
-                foreach (var fav in currentLessonFavorit)
+                paragraph.Inlines.Add(AddFavorit(pageDataList.LastOrDefault(), currentAyahFav[0]));
+                foreach (var fav in currentAyahFav)
                 {
-                    LessonFavorit.Remove(fav);
+                    ListFav.Remove(fav);
                 }
-                currentLessonFavorit = null;
+                currentAyahFav = null;
             }
-            if (currentLessonNotes != null && currentLessonNotes.Count > 0)
+            if (currentAyahNotes != null && currentAyahNotes.Count > 0)
             {
-                CurrenrtParagraph.Inlines.Add(AddNote(lessons.LastOrDefault(), currentLessonNotes[0]));
-                foreach (var fav in currentLessonNotes)
+                paragraph.Inlines.Add(AddNote(pageDataList.LastOrDefault(), currentAyahNotes[0]));
+                foreach (var note in currentAyahNotes)
                 {
-                    LessonNotes.Remove(fav);
+                    ListNotes.Remove(note);
                 }
-                currentLessonNotes = null;
+                currentAyahNotes = null;
             }
-            if (currentLessonSave != null && currentLessonSave.Count > 0)
+            if (currentAyahRecords != null && currentAyahRecords.Count > 0)
             {
-                CurrenrtParagraph.Inlines.Add(AddRecorder(lessons.LastOrDefault(), currentLessonSave[0]));
-                foreach (var fav in currentLessonSave)
+                paragraph.Inlines.Add(AddRecorder(pageDataList.LastOrDefault(), currentAyahRecords[0]));
+                foreach (var record in currentAyahRecords)
                 {
-                    LessonSave.Remove(fav);
+                    ListRecords.Remove(record);
                 }
-                currentLessonSave = null;
+                currentAyahRecords = null;
             }
             // The paragraph is only attached when at least one ayah line was built. A page of only
             // titles or a Bismillah adds nothing.
-            if (!string.IsNullOrEmpty(currenerLine))
+            if (!string.IsNullOrEmpty(sumTextLine))
             {
-                CurrenrtParagraph.TextAlignment = TextAlignment.Center;
-                CurrenrtParagraph.LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
-                CurrenrtParagraph.LineHeight = LineHeight;
-                flowDocumentScrollViewer.Document.Blocks.Add(CurrenrtParagraph);
+                paragraph.TextAlignment = TextAlignment.Center;
+                paragraph.LineStackingStrategy = LineStackingStrategy.BlockLineHeight;
+                paragraph.LineHeight = LineHeight;
+                flowDocumentScrollViewer.Document.Blocks.Add(paragraph);
             }
 
             // Page info gets one entry per surah, taken from its first row on the page. Ayah 0 is
             // counted as verse 1, and rows with surah_id 0 or below are left out.
-            if (lessons.Count > 0)
+            if (pageDataList.Count > 0)
             {
                 List<ayah> pageVerses = new List<ayah>();
-                foreach (var item in lessons)
+                foreach (var item in pageDataList)
                 {
                     var verse = new ayah { ayah_number = item.ayah_number, surah_id = item.surah_id };
                     if (pageVerses.Where(x => x.surah_id == item.surah_id).ToList().Count == 0)
