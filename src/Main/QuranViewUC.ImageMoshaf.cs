@@ -22,17 +22,17 @@ namespace QuranWindows.UserControls.Main
     public partial class QuranViewUC : UserControl, INotifyPropertyChanged
     {
         [Obsolete]
-        public void LoadImageMoshaf(long pageNumber, long mushfeId)
+        public void LoadImageMoshaf(long pageNumber, long moshafId)
         {
 
             // An edition id of 0 means "use the currently selected edition".
-            if (mushfeId == 0)
-                mushfeId = App.QuranSetting.MoshafID;
+            if (moshafId == 0)
+                moshafId = App.QuranSetting.MoshafID;
 
             // Requests past the edition's last page are ignored and leave the view unchanged.
             if (pageNumber > App.QuranSetting.MoshafLastPage)
                 return;
-            masahef_download moshaf = sqliteDContextUser.masahef_download.Where(m => m.masahef_id == mushfeId).FirstOrDefault();
+            masahef_download moshaf = sqliteDContextUser.masahef_download.Where(m => m.masahef_id == moshafId).FirstOrDefault();
             flowDocumentScrollViewer.Width = App.QuranSetting.Width;
             flowDocumentScrollViewer.Height = App.QuranSetting.Hight;
             // Odd pages get their 8-unit gap on the right and even pages on the left, so facing
@@ -46,9 +46,7 @@ namespace QuranWindows.UserControls.Main
                 flowDocumentScrollViewer.Margin = new Thickness(8, 0, 0, 0);
             }
 
-            List<highlights> pageHighlights = sqliteDContextUser.highlights.Where(x => x.page_id == pageNumber && x.moshaf_id == mushfeId).ToList();
-
-            var markerRectangleListCurrentPage = sqliteDContextUser.markerRectangles.Where(x => x.page_id == pageNumber && x.moshaf_id == mushfeId).ToList();
+            var markerRectangleListCurrentPage = sqliteDContextUser.markerRectangles.Where(x => x.page_id == pageNumber && x.moshaf_id == moshafId).ToList();
             // Page numbers are zero-padded to three digits, so page 7 maps to "007". The plain
             // -mod.png file is preferred, with the @3x variant as fallback.
             string imgPath = AppDomain.CurrentDomain.BaseDirectory + @"data/masahef/" + moshaf.short_name + @"/" + pageNumber.ToString("D3");
@@ -65,10 +63,10 @@ namespace QuranWindows.UserControls.Main
 
                 DrawingVisual visual = new DrawingVisual();
 
-                var userFavoriteRasmEasyVersion = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                var userNotesRasmEasyVersion = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                var userSavesRasmEasyVersion = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
-                var userFasilRasmEasyVersion = sqliteDContextUser.user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == mushfeId).FirstOrDefault();
+                var pageFavorites = sqliteDContextUser.user_favorites.Where(x => x.favorite_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                var pageNotes = sqliteDContextUser.user_notes.Where(x => x.notes_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                var pageSaves = sqliteDContextUser.user_saves.Where(x => x.save_page_id == pageNumber && x.Rawaya_id == App.QuranSetting.RewayID).ToList();
+                var pageFasil = sqliteDContextUser.user_fasil.Where(x => x.page_id == pageNumber && x.mashaf_id == moshafId).FirstOrDefault();
 
                 // A stored page_width under 10 counts as unset. The width is then taken from the
                 // right-most marker edge plus 10. Example: max markX2 of 1080 gives 1090. Only the
@@ -81,7 +79,7 @@ namespace QuranWindows.UserControls.Main
                 }
                 else if (markerRectangleListCurrentPage[0].page_width < 10)
                 {
-                    var maxPageWidth = (double)(decimal)markerRectangleListCurrentPage.Max(y => y.markX2);
+                    var maxPageWidth = (double)markerRectangleListCurrentPage.Max(y => y.markX2);
                     App.QuranSetting.PageWidth = maxPageWidth > 10 ? (long)maxPageWidth + 10 : (long)markerRectangleListCurrentPage[0].page_width;
                 }
                 else
@@ -90,19 +88,19 @@ namespace QuranWindows.UserControls.Main
                 }
                 // These editions get fixed widths that override whatever was derived from the
                 // marker data above, so they must stay after that block.
-                if (mushfeId == 12)
+                if (moshafId == 12)
                 {
                     App.QuranSetting.PageWidth = 1090;
                 }
-                if (mushfeId == 11)
+                if (moshafId == 11)
                 {
                     App.QuranSetting.PageWidth = 1095;
                 }
-                if (mushfeId == 20)
+                if (moshafId == 20)
                 {
                     App.QuranSetting.PageWidth = 1060;
                 }
-                if (mushfeId == 21)
+                if (moshafId == 21)
                 {
                     App.QuranSetting.PageWidth = 1300;
                 }
@@ -121,13 +119,13 @@ namespace QuranWindows.UserControls.Main
                     foreach (var item in markerRectangleListCurrentPage)
                     {
 
-                        var favoriteAya = userFavoriteRasmEasyVersion
+                        var favoriteAya = pageFavorites
                                 .Where(x => x.favorite_ayah_id == item.aya_id && x.favorite_sura_id == item.sura_id && x.Rawaya_id == App.QuranSetting.RewayID)
                                 .ToList();
-                        var notesAya = userNotesRasmEasyVersion
+                        var notesAya = pageNotes
                                 .Where(x => x.notes_ayah_id == item.aya_id && x.notes_sura_id == item.sura_id && x.Rawaya_id == App.QuranSetting.RewayID)
                                 .ToList();
-                        var savesAya = userSavesRasmEasyVersion
+                        var savesAya = pageSaves
                                 .Where(x => x.save_ayah_id == item.aya_id && x.save_sura_id == item.sura_id && x.Rawaya_id == App.QuranSetting.RewayID)
                                 .ToList();
 
@@ -138,9 +136,8 @@ namespace QuranWindows.UserControls.Main
                         // skipped.
                         if (item.type == (int)PageOverlayType.Verse)
                         {
-                            var overlayRect1 = new Rect(new Point((double)item.markX1, (double)item.markY1), new Point((double)item.markX2, (double)item.markY2));
-                            string path;
-                            path = @"pack://application:,,,/QuranWindows;component/assets/New/ayahNumber.png";
+                            var markerRect = new Rect(new Point((double)item.markX1, (double)item.markY1), new Point((double)item.markX2, (double)item.markY2));
+                            string path = @"pack://application:,,,/QuranWindows;component/assets/New/ayahNumber.png";
                             // Badge precedence follows assignment order: a note replaces the
                             // favourite badge, and the reading bookmark (fasil) replaces both.
                             // Reordering these blocks changes which badge wins when a verse has
@@ -166,7 +163,7 @@ namespace QuranWindows.UserControls.Main
                                     }
                                 }
                             }
-                            if (userFasilRasmEasyVersion != null && userFasilRasmEasyVersion.ayah_number == item.aya_id && userFasilRasmEasyVersion.surah_id == item.sura_id)
+                            if (pageFasil != null && pageFasil.ayah_number == item.aya_id && pageFasil.surah_id == item.sura_id)
                             {
                                 path = @"pack://application:,,,/QuranWindows;component/assets/New/ayaFasil.png";
                             }
@@ -175,9 +172,9 @@ namespace QuranWindows.UserControls.Main
                             // the difference, which squares the box. Example: a 40×60 marker
                             // differs by 20, so Y1 becomes y1-7+10 and Y2 becomes y2+7-10, giving
                             // a 54×54 box.
-                            ayaRect = GetRect(new markerRectangles { id = item.id, aya_id = item.aya_id, markX1 = item.markX1 - new decimal(7), markX2 = item.markX2 + new decimal(7), markY1 = item.markY1 - new decimal(7) + (overlayRect1.Width > overlayRect1.Height ? (0) : (((decimal)overlayRect1.Height - (decimal)overlayRect1.Width) / new decimal(2))), markY2 = item.markY2 + new decimal(7) - (overlayRect1.Width > overlayRect1.Height ? 0 : (((decimal)overlayRect1.Height - (decimal)overlayRect1.Width) / new decimal(2))), moshaf_id = item.moshaf_id, page_id = item.page_id, page_width = item.page_width, sura_id = item.sura_id, type = item.type }, image.PixelWidth, image.PixelHeight, "ayahNumber");
-                            BitmapImage image2 = new BitmapImage(new Uri(path));
-                            context.DrawImage(image2, ayaRect);
+                            ayaRect = GetRect(new markerRectangles { id = item.id, aya_id = item.aya_id, markX1 = item.markX1 - 7, markX2 = item.markX2 + 7, markY1 = item.markY1 - 7 + (markerRect.Width > markerRect.Height ? 0 : (((decimal)markerRect.Height - (decimal)markerRect.Width) / 2)), markY2 = item.markY2 + 7 - (markerRect.Width > markerRect.Height ? 0 : (((decimal)markerRect.Height - (decimal)markerRect.Width) / 2)), moshaf_id = item.moshaf_id, page_id = item.page_id, page_width = item.page_width, sura_id = item.sura_id, type = item.type }, image.PixelWidth, image.PixelHeight, "ayahNumber");
+                            BitmapImage badgeImage = new BitmapImage(new Uri(path));
+                            context.DrawImage(badgeImage, ayaRect);
                             // Font size scales with the badge, at 1/2.4 of its height. Example: a
                             // 54-high box gives a size of 22.5.
                             FormattedText formattedText = new FormattedText(
@@ -202,8 +199,8 @@ namespace QuranWindows.UserControls.Main
                             // Chapter-title overlays draw the frame image over the marker area
                             // only; the chapter name itself is not drawn here.
                             ayaRect = GetRect(item, image.PixelWidth, image.PixelHeight, "SurahImage");
-                            BitmapImage imgaeCur = new BitmapImage(new Uri(@"pack://application:,,,/QuranWindows;component/assets/SurahTitle-Light.png"));
-                            context.DrawImage(imgaeCur, ayaRect);
+                            BitmapImage titleFrameImage = new BitmapImage(new Uri(@"pack://application:,,,/QuranWindows;component/assets/SurahTitle-Light.png"));
+                            context.DrawImage(titleFrameImage, ayaRect);
                         }
 
                     }
@@ -235,14 +232,14 @@ namespace QuranWindows.UserControls.Main
 
                 // Editions with id 4 or below take the page's verse list from ayah_madina. Higher
                 // ids rebuild it from that edition's highlight rows.
-                if (mushfeId <= 4)
+                if (moshafId <= 4)
                 {
                     dataPage = sqliteDContext.ayah_madina.Where(a => a.page_id == pageNumber).ToList();
                     
                 }
                 else
                 {
-                    var hl = sqliteDContextUser.highlights.Where(a => a.page_id == pageNumber && a.moshaf_id == mushfeId).ToList();
+                    var hl = sqliteDContextUser.highlights.Where(a => a.page_id == pageNumber && a.moshaf_id == moshafId).ToList();
                     foreach (var item in hl)
                     {
                         dataPage.Add(new ayah_madina()
@@ -283,10 +280,6 @@ namespace QuranWindows.UserControls.Main
 
 
 
-            }
-            else
-            {
-                return;
             }
         }
 
