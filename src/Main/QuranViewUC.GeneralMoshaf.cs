@@ -7,20 +7,9 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Windows.Media.Media3D;
-using System.Net.Http.Headers;
-using System.Linq.Expressions;
-using System.Net.Http;
-using System.Windows.Interop;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.DataModel;
-using System.Windows.Controls.Primitives;
 using QuranWindows.Helpers;
-using TextBox = System.Windows.Controls.TextBox;
-using Image = System.Windows.Controls.Image;
-using System.Printing;
-using StopwatchEx = System.Diagnostics.Stopwatch;
-using WebClient = System.Net.WebClient;
 
 namespace QuranWindows.UserControls.Main
 {
@@ -31,7 +20,7 @@ namespace QuranWindows.UserControls.Main
     {
         #region Moshaf Loading (General)
 
-        public void LoadGeneralMoshaf(long pageNumber, long mushfeId)
+        public void LoadGeneralMoshaf(long pageNumber, long moshafId)
         {
             // Page 0 leaves the current document as it is.
             if (pageNumber == 0)
@@ -44,7 +33,7 @@ namespace QuranWindows.UserControls.Main
             var lHeight = 22 + secondaryInt;
             var fSize = 10 + secondaryInt;
 
-            var moshaf = sqliteDContext.masahef.Where(x => x.masahef_id == mushfeId).FirstOrDefault();
+            var moshaf = sqliteDContext.masahef.Where(x => x.masahef_id == moshafId).FirstOrDefault();
 
             // An unknown edition returns before the document is replaced.
             if (moshaf == null)
