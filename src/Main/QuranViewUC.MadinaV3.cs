@@ -67,7 +67,7 @@ public partial class QuranViewUC
         {
             fontName = item.fontName;
         }
-        var fontFamily = new FontFamily(new Uri($"pack://application:,,,/QuranWindows;component/Styles/Fonts/v3/"), $".#{fontName}");
+        var fontFamily = new FontFamily(new Uri("pack://application:,,,/QuranWindows;component/Styles/Fonts/v3/"), $".#{fontName}");
 
         Paragraph paragraph = new Paragraph();
         var tempString = "";
@@ -84,7 +84,7 @@ public partial class QuranViewUC
             if (aya != item.ayah_number)
             {
                 //ايقونات الوقوف
-                if(item.Type == 1 || item.Type == 0)
+                if(item.Type == (int)ayah_madina_type.text || item.Type == (int)ayah_madina_type.sura_title)
                 {
                     // When a text row or a surah title starts, the first character of the last
                     // Type 1 run is split off into its own run tagged "number". The remaining text
@@ -107,7 +107,7 @@ public partial class QuranViewUC
                         }
                         // A title row, or an incoming ayah 1, begins a new surah. The line break
                         // ends the previous surah's last line before its title banner.
-                        if (item.Type == 0 || item.ayah_number == 1)
+                        if (item.Type == (int)ayah_madina_type.sura_title || item.ayah_number == 1)
                         {
                             txtA += "\u000b";
                         }
@@ -175,7 +175,7 @@ public partial class QuranViewUC
             item.Text = WebUtility.HtmlDecode(item.Text);
             // Type 0 rows are surah titles, drawn as a banner grid inline rather than as glyph
             // text. The paragraph is also forced to centred black text.
-            if (item.Type == 0)
+            if (item.Type == (int)ayah_madina_type.sura_title)
             {
                 var imgSurahTitle = new ImageBrush();
                 var surahTitleImage = new Image();
@@ -204,12 +204,12 @@ public partial class QuranViewUC
                 paragraph.TextAlignment = TextAlignment.Center;
                 paragraph.Foreground = new SolidColorBrush(Colors.Black);
             }
-            if (item.Type == 4)
+            if (item.Type == (int)ayah_madina_type.besmellah)
             {
                 // Type 4 rows end with a vertical tab, which WPF renders as a line break inside
                 // the paragraph. Clearing tempString means the next Type 1 row never adds a second
                 // break.
-                paragraph.Inlines.Add(new Run(item.Text + $"\u000B")
+                paragraph.Inlines.Add(new Run(item.Text + "\u000B")
                 {
                     FontFamily = fontFamily,
                     FontSize = (pageNumber == 1 || pageNumber == 2) ? fontSize - 2 : fontSize
@@ -217,7 +217,7 @@ public partial class QuranViewUC
                 paragraph.TextAlignment = TextAlignment.Center;
                 tempString = "";
             }
-            if (item.Type == 1)
+            if (item.Type == (int)ayah_madina_type.text)
             {
                 // Consecutive words on the same line_number are appended without a break, so WPF's
                 // own wrapping never splits a mushaf line differently.
@@ -229,7 +229,7 @@ public partial class QuranViewUC
                         FontFamily = fontFamily,
                         FlowDirection = FlowDirection.LeftToRight,
                         FontSize = fontSize,
-                        DataContext = (object)item
+                        DataContext = item
                     });
                 }
                 else
@@ -242,7 +242,7 @@ public partial class QuranViewUC
                         paragraph.Inlines.Add(new Run("\u000B")
                         {
                             FontSize = 0.01,
-                            DataContext = (object)item
+                            DataContext = item
                         });
                     }
                     paragraph.Inlines.Add(new Run(item.Text)
@@ -250,7 +250,7 @@ public partial class QuranViewUC
                         FontFamily = fontFamily,
                         FlowDirection = FlowDirection.LeftToRight,
                         FontSize = fontSize,
-                        DataContext = (object)item
+                        DataContext = item
                     });
                     tempString = "";
                     currentLine = item.line_number;
