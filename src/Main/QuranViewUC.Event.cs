@@ -101,12 +101,12 @@ namespace QuranWindows.UserControls.Main
             ToggleButton chk = sender as ToggleButton;
             // The click time in ticks goes into Tag so that the two facing-page buttons can be
             // compared below. The later click wins. A Tag of "0" means the button is inactive.
-            chk.Tag = System.DateTime.Now.Ticks; 
-            using var user_fasil_dp = new SqliteDContextServiceUser();
+            chk.Tag = DateTime.Now.Ticks;
+            using var fasilContext = new SqliteDContextServiceUser();
             // Deletion is committed right away, before we know whether a new row will be added.
-            var user_fasil_dplist = user_fasil_dp.user_fasil.Where(f => f.mashaf_id == App.QuranSetting.MoshafID).ToList();
-            user_fasil_dp.user_fasil.RemoveRange(user_fasil_dplist);
-            user_fasil_dp.SaveChanges();
+            var savedFasil = fasilContext.user_fasil.Where(f => f.mashaf_id == App.QuranSetting.MoshafID).ToList();
+            fasilContext.user_fasil.RemoveRange(savedFasil);
+            fasilContext.SaveChanges();
             user_fasil userFasil = new user_fasil();
             userFasil.mashaf_id = App.QuranSetting.MoshafID;
             if (QuranView3.ItemsControlCodeQuranPage != null)
@@ -139,8 +139,8 @@ namespace QuranWindows.UserControls.Main
             if (sender == QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage ||
                 sender == QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage)
             {
-                if (((ToggleButton)QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage).Tag.ToString() != "0" ||
-                    ((ToggleButton)QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage).Tag.ToString() != "0")
+                if (QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage.Tag.ToString() != "0" ||
+                    QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage.Tag.ToString() != "0")
                 {
                     // Both buttons are unchecked, which means the click toggled the mark off. The
                     // earlier delete already removed it, so nothing is saved.
@@ -152,8 +152,8 @@ namespace QuranWindows.UserControls.Main
                     // Tags are parsed as longs, so they must hold ticks or "0". A non-numeric Tag
                     // would throw here. The button with the larger tick value, meaning the more
                     // recent click, becomes the checked one.
-                    if (long.Parse(((ToggleButton)QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage).Tag.ToString()) >
-                        long.Parse(((ToggleButton)QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage).Tag.ToString()))
+                    if (long.Parse(QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage.Tag.ToString()) >
+                        long.Parse(QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage.Tag.ToString()))
                     {
                         QuranView1.QuranViewUCCodeRight.RdbtnMuMarkOnPage.IsChecked = true;
                         QuranView1.QuranViewUCCodeLeft.RdbtnMuMarkOnPage.IsChecked = false;
@@ -197,11 +197,11 @@ namespace QuranWindows.UserControls.Main
             userFasil.ayah_number = App.QuranSetting.AyaID;
             userFasil.surah_id = App.QuranSetting.SuraID;
             // If the page has no ayah rows, FirstOrDefault returns null and the next line throws.
-            var ayahpagemon = sqliteDContext.ayah.Where(s => s.page_id == userFasil.page_id).FirstOrDefault();
-            userFasil.ayah_number = ayahpagemon.ayah_number;
-            userFasil.surah_id = ayahpagemon.surah_id;
-            user_fasil_dp.user_fasil.Add(userFasil);
-            user_fasil_dp.SaveChanges();
+            var firstAyah = sqliteDContext.ayah.Where(s => s.page_id == userFasil.page_id).FirstOrDefault();
+            userFasil.ayah_number = firstAyah.ayah_number;
+            userFasil.surah_id = firstAyah.surah_id;
+            fasilContext.user_fasil.Add(userFasil);
+            fasilContext.SaveChanges();
         }
         /// <summary>
         /// Saves the selected ayah as a favourite and highlights it. Mushaf IDs up to 4 are
@@ -295,7 +295,6 @@ namespace QuranWindows.UserControls.Main
             }
             user_notes user_Notes = new user_notes();
             using SqliteDContextServiceUser sqliteDContextUser = new SqliteDContextServiceUser();
-            var user_NotesUSer = sqliteDContextUser.user_notes.ToList();
             if (App.QuranSetting.MoshafID <= 4)
             {
                 var ayasPage = sqliteDContext.ayah.Where(x => x.ayah_number == App.QuranSetting.AyahSelect && x.surah_id == App.QuranSetting.SuraID).FirstOrDefault();
@@ -368,8 +367,8 @@ namespace QuranWindows.UserControls.Main
             c.save_sura_id == App.QuranSetting.SuraID && c.Rawaya_id == App.QuranSetting.RewayID).FirstOrDefault();
             if (userSave != null)
             {
-                var resulmsg = System.Windows.MessageBox.Show(QuranWindows.Properties.Resources.HaveRecordbefore, QuranWindows.Properties.Resources.RepateMyRecord, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
-                if (resulmsg == MessageBoxResult.No)
+                var answer = System.Windows.MessageBox.Show(QuranWindows.Properties.Resources.HaveRecordbefore, QuranWindows.Properties.Resources.RepateMyRecord, MessageBoxButton.YesNo, MessageBoxImage.Question, MessageBoxResult.No);
+                if (answer == MessageBoxResult.No)
                 {
                     return;
                 }
@@ -447,7 +446,6 @@ namespace QuranWindows.UserControls.Main
             {
                 popup.IsOpen = false;
             }
-            var x = e.Source as object;
             TextPointer start = flowDocumentScrollViewer.Selection.Start;
             TextPointer end = flowDocumentScrollViewer.Selection.End;
             TextRange tr = new TextRange(start, end);
@@ -467,8 +465,7 @@ namespace QuranWindows.UserControls.Main
                 popup.IsOpen = false;
             }
             RecordPupUpUC.HearFirst = 1;
-            var datacontext = (sender as Button).DataContext;
-            user_saves user_Saves = datacontext as user_saves;
+            user_saves user_Saves = (sender as Button).DataContext as user_saves;
             var paletteHelper = new PaletteHelper();
             ITheme theme = paletteHelper.GetTheme();
             var formManager = new SettingsPopupWindow("videoPlayerWindow", saves: user_Saves) { Width = 500, Height = 350, WindowTitleBrush = (SolidColorBrush)new BrushConverter().ConvertFrom(theme.PrimaryDark.Color.ToString()) };
