@@ -1,4 +1,3 @@
-using NAudio.Wave;
 using QuranWindows.Models;
 using QuranWindows.Properties;
 using QuranWindows.Sqlite.DataModel;
@@ -8,7 +7,6 @@ using QuranWindows.Views;
 using System;
 using System.ComponentModel;
 using System.Linq;
-using System.Printing;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -50,14 +48,13 @@ namespace QuranWindows.UserControls.Main
         {
             TextPointer startPointer = flowDocumentScrollViewer.Selection.Start;
             TextPointer endPointer = flowDocumentScrollViewer.Selection.End;
-            TextRange aFlowDoc = new TextRange(startPointer, endPointer);
+            TextRange selection = new TextRange(startPointer, endPointer);
             // An empty selection changes nothing and only shows a warning.
-            if (aFlowDoc.Text != "")
+            if (selection.Text != "")
             {
-                var property = aFlowDoc.GetPropertyValue(TextElement.BackgroundProperty);
                 // BrushConverter accepts colour strings such as "#ef5d5d" and throws on text it
                 // cannot parse.
-                aFlowDoc.ApplyPropertyValue(TextElement.BackgroundProperty, (Brush)new BrushConverter().ConvertFrom(colorValue));
+                selection.ApplyPropertyValue(TextElement.BackgroundProperty, (Brush)new BrushConverter().ConvertFrom(colorValue));
             }
             else
             {
