@@ -4,6 +4,7 @@ using System.Windows;
 using QuranWindows.Helpers;
 using QuranWindows.Models;
 using QuranWindows.Services;
+using QuranWindows.Sqlite.DataModel;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.UserEngine;
 using QuranWindows.Views.Home;
@@ -52,7 +53,7 @@ public partial class App : Application
         else
         {
             var area = user.highlights.OrderBy(h => h.aya_id)
-                .Where(h => h.page_id == QuranSetting.PageID && h.type == 0 && h.moshaf_id == QuranSetting.MoshafID).FirstOrDefault();
+                .Where(h => h.page_id == QuranSetting.PageID && h.type == (int)PageOverlayType.Verse && h.moshaf_id == QuranSetting.MoshafID).FirstOrDefault();
             if (area != null)
             {
                 QuranSetting.SuraID = area.sura_id;

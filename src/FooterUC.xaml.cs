@@ -81,9 +81,9 @@ namespace QuranWindows.UserControls
         private void SelectLang()
         {
             var defultmoshaf = sqliteDContextUser.Settings.Where(d => d.setting_name == "defultMoshafIDPageID").FirstOrDefault();
-            var Maos = sqliteDContext.masahef.Where(g => g.masahef_id == Int32.Parse(defultmoshaf.setting_value)).FirstOrDefault();
-            App.QuranSetting.SetMoshafLastPage(Maos.masahef_id);
-            txtSuraName.Text = Properties.Resources.ResourceManager.GetString(Maos.short_name);
+            var moshaf = sqliteDContext.masahef.Where(g => g.masahef_id == Int32.Parse(defultmoshaf.setting_value)).FirstOrDefault();
+            App.QuranSetting.SetMoshafLastPage(moshaf.masahef_id);
+            txtSuraName.Text = Properties.Resources.ResourceManager.GetString(moshaf.short_name);
             var Language = sqliteDContext.languages.Where(x => x.isActive == true).OrderBy(x=>x.sort).ToList();
             CmbLanguage.ItemsSource = Language;
             Setting = sqliteDContextUser.Settings.Where(x => x.setting_name == "LangName").FirstOrDefault();
@@ -217,7 +217,7 @@ namespace QuranWindows.UserControls
 
                 else
                 {
-                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID&&x.type==0 && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID&&x.type == (int)PageOverlayType.Verse && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
 
                     if (App.QuranSetting.MoshafID != 11 && App.QuranSetting.MoshafID != 12 && App.QuranSetting.MoshafID != 19&&App.QuranSetting.MoshafID!=21)
                     {
@@ -314,7 +314,7 @@ namespace QuranWindows.UserControls
                 }
                 else if (App.QuranSetting.MoshafID >= 11)
                 {
-                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID&&x.type == 0 && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID&&x.type == (int)PageOverlayType.Verse && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
                     App.QuranSetting.AyaID = App.QuranSetting.AyahSelect = hit.aya_id;
                     if (App.QuranSetting.MoshafID != 11 && App.QuranSetting.MoshafID != 12 && App.QuranSetting.MoshafID != 19&&App.QuranSetting.MoshafID!=21)
                     {
@@ -482,7 +482,7 @@ namespace QuranWindows.UserControls
                 }
                 else
                 {
-                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID && x.type==0 && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID && x.type == (int)PageOverlayType.Verse && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
 
                     if (App.QuranSetting.MoshafID != 11 && App.QuranSetting.MoshafID != 12 && App.QuranSetting.MoshafID!=19&& App.QuranSetting.MoshafID!=21)
                     {
@@ -544,7 +544,7 @@ namespace QuranWindows.UserControls
                 }
                 else if (App.QuranSetting.MoshafID >= 11)
                 {
-                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID &&x.type==0 && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                    var hit = new SqliteDContextServiceUser().highlights.OrderBy(a => a.aya_id).Where(x => x.page_id == App.QuranSetting.PageID &&x.type == (int)PageOverlayType.Verse && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
                     App.QuranSetting.AyaID = App.QuranSetting.AyahSelect = hit.aya_id;
                     LoadQuranView(3);
                     if (App.QuranSetting.MoshafID != 11 && App.QuranSetting.MoshafID != 12 && App.QuranSetting.MoshafID != 19&& App.QuranSetting.MoshafID!=21)
@@ -665,7 +665,7 @@ namespace QuranWindows.UserControls
                 // Image editions look up the marker rectangle of type 0 for the selected ayah to
                 // find its page, then take the first highlight on that page as the new selection.
                 var ayahtInfo = sqliteDContextUser.markerRectangles.OrderBy(a => a.aya_id).Where(x => x.sura_id == App.QuranSetting.SuraID
-                && x.type == 0 && x.aya_id == App.QuranSetting.AyahSelect && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
+                && x.type == (int)PageOverlayType.Verse && x.aya_id == App.QuranSetting.AyahSelect && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
                 var hit = sqliteDContextUser.highlights.OrderBy(a => a.aya_id).Where(x => x.sura_id == App.QuranSetting.SuraID && x.page_id == ayahtInfo.page_id && x.moshaf_id == App.QuranSetting.MoshafID).FirstOrDefault();
                 App.QuranSetting.PageID = hit.page_id;
                 if (App.QuranSetting.MoshafID != 11 && App.QuranSetting.MoshafID != 12 && App.QuranSetting.MoshafID != 19&&App.QuranSetting.MoshafID!=21)
@@ -713,11 +713,11 @@ namespace QuranWindows.UserControls
             }
             var QuranViewPage = Singleton<QuranView>.Instance;
             var hit = sqliteDContext.ayah.Where(s => s.surah_id == App.QuranSetting.SuraID && s.ayah_number == App.QuranSetting.AyahSelect).FirstOrDefault();
-            var s = new SurahListUC();
+            var surahList = new SurahListUC();
             HomePage.ActivePage = HomePage.PageType.QuranOnePage;
             HomePage.frameBodyCode.Navigate(QuranViewPage);
             QuranViewPage.frameBodyXaml.Navigate(new QuranView1());
-            s.FillView(hit);
+            surahList.FillView(hit);
             // A page at or past the last one is stepped back one so the spread's second page,
             // PageID + 1, is not shown past the end.
             if (App.QuranSetting.PageID >= App.QuranSetting.MoshafLastPage)
@@ -786,7 +786,7 @@ namespace QuranWindows.UserControls
         {
             if (CmbLanguage != null && this.IsLoaded)
             {
-                var hit = (CmbLanguage.SelectedItem as languages).short_name.ToString();
+                var hit = (CmbLanguage.SelectedItem as languages).short_name;
                 var id = (CmbLanguage.SelectedItem as languages).languages_id;
 
                 if (hit == App.AppSettings.LanguageName)
@@ -804,7 +804,7 @@ namespace QuranWindows.UserControls
                     {
                         foreach (var item in CmbLanguage.Items)
                         {
-                            if (Setting.setting_value == (item as languages).short_name.ToString())
+                            if (Setting.setting_value == (item as languages).short_name)
                             {
                                 CmbLanguage.SelectedItem = item;
                             }
@@ -840,7 +840,7 @@ namespace QuranWindows.UserControls
                 {
                     foreach (var item in CmbLanguage.Items)
                     {
-                        if (Setting.setting_value == (item as languages).short_name.ToString())
+                        if (Setting.setting_value == (item as languages).short_name)
                         {
                             CmbLanguage.SelectedItem = item;
                         }

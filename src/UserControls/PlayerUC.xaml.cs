@@ -54,7 +54,7 @@ public partial class PlayerUC : UserControl
         {
             using var user = new SqliteDContextServiceUser();
             telawa.AyahListImagMoshaf = user.highlights.Where(h => h.moshaf_id == App.QuranSetting.MoshafID
-                && h.page_id >= first && h.page_id <= last && h.type == 0).OrderBy(h => h.page_id).ThenBy(h => h.id).AsEnumerable()
+                && h.page_id >= first && h.page_id <= last && h.type == (int)PageOverlayType.Verse).OrderBy(h => h.page_id).ThenBy(h => h.id).AsEnumerable()
                 .DistinctBy(h => (h.sura_id, h.aya_id)).ToList();
         }
         var ayahs = telawa.AyahList.Select(a => (a.surah_id, a.ayah_number))
