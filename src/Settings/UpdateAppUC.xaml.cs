@@ -128,7 +128,7 @@ namespace QuranWindows.UserControls.Settings
                 SettingsUpdatedBookTafseer.setting_value = RdbLastUpdateInfo.IsChecked == true ? SettingsUpdatedBookTafseer.setting_value : null;
                 // Blocks the UI thread until the first page comes back; its Meta gives the page
                 // count and total that size the progress bar and the worker loop.
-                BooksModelAPI API = new BooksServiceAPI()
+                BooksModelAPI firstPage = new BooksServiceAPI()
                     .GetBooksAsync<Books>(
                     new BookCriteriaServiceAPI
                     {
@@ -142,11 +142,11 @@ namespace QuranWindows.UserControls.Settings
                         with_books_having_docs = 0,
                         lang = ""
                     }).Result;
-                if (API == null)
+                if (firstPage == null)
                 {
                     return;
                 }
-                MetaBookAPI = MetaBookTafseer = API.Meta;
+                MetaBookAPI = MetaBookTafseer = firstPage.Meta;
                 // Clamps the page size to the total so the progress text cannot pass the real
                 // count. For example, a total of 3 with a limit of 10 gives a limit of 3. A total
                 // of 0 sets the limit to 1, but the method then returns at the next check.
@@ -236,7 +236,7 @@ namespace QuranWindows.UserControls.Settings
         }
         private void worker_RunWorkerCompletedBookTafseer(object sender, RunWorkerCompletedEventArgs e)
         {
-            iconDownloadedBookTafseer.FlowDirection = FlowDirection.LeftToRight; ;
+            iconDownloadedBookTafseer.FlowDirection = FlowDirection.LeftToRight;
             txtCurrentBookTafseer.Text = MetaBookTafseer.Total.ToString() + " " + Properties.Resources.From;
             // CancellationPending is still set after a cancelled run, so the tick icon and the
             // new time only come when every page was stored; a cancelled or failed run keeps the
@@ -285,7 +285,7 @@ namespace QuranWindows.UserControls.Settings
                 // A full update clears last_update so that all active books in the category are
                 // requested.
                 SettingsUpdatedBookTarjama.setting_value = RdbLastUpdateInfo.IsChecked == true ? SettingsUpdatedBookTarjama.setting_value : null;
-                BooksModelAPI APIBook = new BooksServiceAPI()
+                BooksModelAPI firstPage = new BooksServiceAPI()
                     .GetBooksAsync<Books>(
                     new BookCriteriaServiceAPI
                     {
@@ -300,11 +300,11 @@ namespace QuranWindows.UserControls.Settings
                         lang = ""
                     }).Result;
 
-                if (APIBook == null)
+                if (firstPage == null)
                 {
                     return;
                 }
-                MetaBookAPI = MetaBookTarjama = APIBook.Meta;
+                MetaBookAPI = MetaBookTarjama = firstPage.Meta;
                 // Clamps the page size to the total. A total of 0 leads to the "no new update"
                 // message below.
                 if (MetaBookAPI.Total == 0)
@@ -384,7 +384,7 @@ namespace QuranWindows.UserControls.Settings
         }
         private void worker_RunWorkerCompletedBookTarjama(object sender, RunWorkerCompletedEventArgs e)
         {
-            iconDownloadedBookTarjama.FlowDirection = FlowDirection.LeftToRight; ;
+            iconDownloadedBookTarjama.FlowDirection = FlowDirection.LeftToRight;
             txtCurrentBookTarjama.Text = MetaBookTarjama.Total.ToString() + " " + Properties.Resources.From;
             // As for the commentaries, only a run that stored every page stamps the time.
             if (workerBookTarjama.CancellationPending == false && e.Error == null)
@@ -425,7 +425,7 @@ namespace QuranWindows.UserControls.Settings
                 }
                 SettingsUpdatedBookAloum = dbUser.Settings.Where(x => x.setting_name == "UpdatedDateBooksAloum").FirstOrDefault();
                 SettingsUpdatedBookAloum.setting_value = RdbLastUpdateInfo.IsChecked == true ? SettingsUpdatedBookAloum.setting_value : null;
-                BooksModelAPI API = new BooksServiceAPI()
+                BooksModelAPI firstPage = new BooksServiceAPI()
                     .GetBooksAsync<Books>(
                     new BookCriteriaServiceAPI
                     {
@@ -439,11 +439,11 @@ namespace QuranWindows.UserControls.Settings
                         with_books_having_docs = 0,
                         lang = ""
                     }).Result;
-                if (API == null)
+                if (firstPage == null)
                 {
                     return;
                 }
-                MetaBookAPI = MetaBookAloum = API.Meta;
+                MetaBookAPI = MetaBookAloum = firstPage.Meta;
                 // Clamps the page size to the total. For example, a total of 40 with a limit of
                 // 100 gives 40.
                 if (MetaBookAPI.Total == 0)
