@@ -1,4 +1,3 @@
-using System.Text;
 using System.ComponentModel;
 using System.Globalization;
 using System.Resources;
@@ -8,7 +7,7 @@ namespace QuranWindows.Strings
 {
     public class LocalizedStrings : INotifyPropertyChanged
     {
-       private static ResourceManager resourceLoader = Properties.Resources.ResourceManager;
+       private static ResourceManager resourceManager = Properties.Resources.ResourceManager;
        /// <summary>
        /// Static, so all instances share one Resources object.
        /// </summary>
@@ -34,8 +33,8 @@ namespace QuranWindows.Strings
         }
         public static string GetString(string resource)
         {
-            // A null key throws here, before the loader runs.
-            return resourceLoader.GetString(resource.ToString());
+            // A null key throws here, before the resource manager runs.
+            return resourceManager.GetString(resource.ToString());
         }
     }
 }
