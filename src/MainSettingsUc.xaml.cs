@@ -287,20 +287,20 @@ namespace QuranWindows.UserControls
         private void BtnSocial_Click(object sender, RoutedEventArgs e)
         {
             string address = "";
-            Button s = sender as Button;
-            if (s.Tag.ToString() == "facebook")
+            Button button = sender as Button;
+            if (button.Tag.ToString() == "facebook")
             {
                 address = "https://www.facebook.com/ExamplePage";
             }
-            if (s.Tag.ToString() == "twitter")
+            if (button.Tag.ToString() == "twitter")
             {
                 address = "https://twitter.com/ExamplePage";
             }
-            if (s.Tag.ToString() == "youtube")
+            if (button.Tag.ToString() == "youtube")
             {
                 address = "https://youtube.com/c/ExamplePage";
             }
-            if (s.Tag.ToString() == "instagram")
+            if (button.Tag.ToString() == "instagram")
             {
                 address = "https://www.instagram.com/examplepage/";
             }
