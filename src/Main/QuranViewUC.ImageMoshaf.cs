@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Data;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -9,10 +8,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.ComponentModel;
 using System.Windows.Controls;
-using System.Windows.Documents.DocumentStructures;
 using QuranWindows.Helpers;
-using System.Runtime.Serialization.Json;
-using System.Windows.Media.TextFormatting;
 using QuranWindows.Sqlite.DataModel;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.UserEngine;

@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Runtime.CompilerServices;
 using QuranWindows.Sqlite.DataModel;
 using QuranWindows.Sqlite.UserEngine;
 using QuranWindows.Helpers;

@@ -1,20 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Data.Common;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using System.Windows.Threading;
-using MahApps.Metro.Controls;
-using Microsoft.EntityFrameworkCore;
 using QuranWindows.Sqlite.Engine;
 using QuranWindows.Sqlite.UserEngine;
 using QuranWindows.Helpers;
 using QuranWindows.Sqlite.DataModel;
-using QuranWindows.APIs;
 using System.Net;
 
 namespace QuranWindows.UserControls.Main
